@@ -1,0 +1,191 @@
+using System;
+
+using UnityEngine;
+
+public class TapScreenFeedback : MonoBehaviour {
+	Camera MyCamera;
+
+	GameObject[] FeedBacks;
+	TapScreenFeedbackChild[] ChildCode;	
+	
+	int FBN;
+	bool CanSpawnFeedBack;
+	Vector2 InputPos;
+	
+	[Tooltip("If a player taps a collider, a feedback wont be spawned")]
+	public BoxCollider[] BoxColliders;
+	[Tooltip("This is the Maximum number of feedbacks on screen at once")]
+	public int ArraySize=5;
+	[SpaceAttribute (10)]
+	[Tooltip("This is the prefab that will be cloned")]
+	public GameObject FeedBackObject;
+	[Tooltip("This is how far away from the camera they will be spawned")]
+	public float ZDepth=0.4f;
+
+	[Header ("Swiping Settings")]
+	public bool CanSwipe;
+	public float DelayBetweenEach=0.3f;
+	float SwipeTime;
+
+
+
+
+	void Start (){ 
+		FeedBacks = null;
+		ChildCode = null;
+		FBN=0;
+
+		MyCamera = GetComponent<Camera> ();
+
+		FeedBacks = new GameObject[ArraySize];
+		ChildCode = new TapScreenFeedbackChild[ArraySize];
+		FeedBacks[0] = FeedBackObject;
+		ChildCode[0] = FeedBacks[0].GetComponent<TapScreenFeedbackChild>();
+
+		for (int i =1; i<FeedBacks.Length; i++) {
+			FeedBacks[i] = Instantiate(FeedBackObject, FeedBackObject.transform.position, transform.rotation) as GameObject;
+			
+			FeedBacks[i].transform.parent = transform;
+			FeedBacks[i].transform.localScale = FeedBackObject.transform.localScale;
+			ChildCode[i] = FeedBacks[i].GetComponent<TapScreenFeedbackChild>();
+		}
+	}
+	
+	
+
+
+	void Update() {
+		//iOS Testing
+		if (Input.touchCount>=1) {
+			Touch[] myTouches = Input.touches;
+			foreach(Touch touch in myTouches) {
+				if( (touch.phase ==TouchPhase.Began) || (CanSwipe && Time.time - SwipeTime > DelayBetweenEach)) {
+
+					//Get where the user has tapped
+					Vector3 FingerPos = TappedPos(touch.position);
+
+					//For each collider call the user has set in the inspector to check for tap
+					for (int i=0; i < BoxColliders.Length; i++) {
+						if(BoxColliders[i]!=null) {
+							//Check if the collider is active and in front of the camera if not ignore it
+							if(BoxColliders[i].enabled && BoxColliders[i].gameObject.transform.position.z > this.gameObject.transform.position.z) {
+
+								//Get the position of the collider
+								Vector3 ColliderPos = MyCamera.WorldToScreenPoint(BoxColliders[i].gameObject.transform.position);
+								//Check if the tpped position is within the bounds of the collider
+								if(Vector3.Distance(ColliderPos,FingerPos)<TapRange(BoxColliders[i],BoxColliders[i].gameObject.transform.position)) { 
+									CanSpawnFeedBack=false;
+									break;
+								}
+								//If it's not, set the values to spawn the feedback
+								else {
+									CanSpawnFeedBack=true;
+									InputPos = touch.position;
+								}
+							}
+							//If the checked collider is inactive or behind the camera and is the last one to be checked - spawn the feedback
+							else if(i == BoxColliders.Length-1) {
+								CanSpawnFeedBack=true;
+								InputPos = touch.position;
+							}
+						}
+					}
+				}
+			}
+		}
+
+
+
+
+
+
+		else if (Input.GetMouseButtonDown(0) || Input.GetMouseButton (0) && CanSwipe && Time.time - SwipeTime > DelayBetweenEach) {
+			//Get where the user has tapped
+			Vector3 MousePos = TappedPos(Input.mousePosition);
+
+			//For each collider call the user has set in the inspector to check for tap
+			for (int i=0; i < BoxColliders.Length; i++) {
+				if(BoxColliders[i]!=null) {
+					//Check if the collider is active and in front of the camera if not ignore it
+					if(BoxColliders[i].enabled && BoxColliders[i].gameObject.transform.position.z > this.gameObject.transform.position.z) {
+
+						//Get the position of the collider
+						Vector3 ColliderPos = MyCamera.WorldToScreenPoint(BoxColliders[i].gameObject.transform.position);
+						//Check if the tpped position is within the bounds of the collider
+						if(Vector3.Distance(ColliderPos,MousePos)<TapRange(BoxColliders[i],BoxColliders[i].gameObject.transform.position)) { 
+							CanSpawnFeedBack=false;
+							break;
+						}
+						//If it's not, set the values to spawn the feedback
+						else {
+							CanSpawnFeedBack=true;
+							InputPos = Input.mousePosition;
+						}
+					}
+					//If the checked collider is inactive or behind the camera and is the last one to be checked - spawn the feedback
+					else if(i== BoxColliders.Length-1) {
+						CanSpawnFeedBack=true;
+						InputPos = Input.mousePosition;
+					}
+				}
+			}
+		}
+
+
+
+		if(CanSpawnFeedBack) {
+			SpawnFeedBack(InputPos);
+			SwipeTime = Time.time;
+			CanSpawnFeedBack=false;
+		}
+
+
+		foreach (TapScreenFeedbackChild TS in ChildCode) {
+			if(TS.Timer<1) {
+				TS.FadeOut();
+			}
+		}	
+	}
+
+
+
+
+	void SpawnFeedBack(Vector2 ScreenPos) {
+		FeedBacks [FBN].transform.position = MyCamera.ScreenToWorldPoint (new Vector3(ScreenPos.x, ScreenPos.y, ZDepth));
+		FeedBacks [FBN].transform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(0, 360));
+		ChildCode[FBN].SpinSpeed = ChildCode[FBN].SpinSpeed * Mathf.Clamp(UnityEngine.Random.Range(-10, 10),-1,1);
+
+		ChildCode [FBN].BeenTapped ();
+		FBN += 1;
+		if (FBN >= FeedBacks.Length) {
+			FBN=0;
+		}
+	}
+	
+	
+	
+	
+	
+	
+	
+	
+	float TapRange(BoxCollider Point, Vector3 Pos){
+		Vector3 ColliderBnds = new Vector3(Point.bounds.max.x, Point.bounds.max.y, Pos.z);
+		Vector2 ColliderSize = MyCamera.WorldToScreenPoint (ColliderBnds);
+		Vector2 ColliderStart = MyCamera.WorldToScreenPoint (Pos);
+		
+		float Distance = Vector3.Distance (ColliderStart, ColliderSize);
+		
+		return Distance;
+	}
+	
+	
+	
+	
+	Vector3 TappedPos(Vector2 InputPos) {
+		Vector2 MyPos=Vector2.zero;
+		MyPos = InputPos;
+		
+		return MyPos;
+	}
+}
