@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PinChange : MonoBehaviour {
+	public bool Correct;
+	public SoundsToPlay MySounds;
+}

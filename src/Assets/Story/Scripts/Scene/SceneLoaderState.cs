@@ -1,0 +1,5 @@
+public enum SceneLoaderState
+{
+  Loading,
+  Done
+}

@@ -1,0 +1,7 @@
+namespace Json
+{
+  public interface IJsonDeserializer
+  {
+    void FromJsonData(JsonData json);
+  }
+}

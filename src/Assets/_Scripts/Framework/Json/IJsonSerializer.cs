@@ -1,0 +1,7 @@
+namespace Json
+{
+  public interface IJsonSerializer
+  {
+    void ToJsonData(JsonData json);
+  }
+}

@@ -1,0 +1,16 @@
+namespace Json
+{
+  public enum JsonItemType
+  {
+    Null,
+    String,
+    Decimal,
+    Boolean,
+    ArrayStart,
+    ArrayObjectNext,
+    ArrayEnd,
+    ObjectStart,
+    ObjectEnd,
+    KeyValueSeparator
+  }
+}

@@ -1,0 +1,13 @@
+namespace Json
+{
+  public enum JsonType
+  {
+    Null,
+    String,
+    Int,
+    Double,
+    Boolean,
+    Array,
+    Object
+  }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class TriggerPuzzleFinished : TriggerBase
+{
+	public void Run()
+	{
+		TryActivate();
+	}
+
+	public override string GetDesc()
+	{
+		return "Puzzle Finished";
+	}
+}

@@ -1,0 +1,4 @@
+using Xunit;
+
+// The stand-in's world is shared: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
