@@ -79,7 +79,6 @@ public class MultiTrackMusic : MonoBehaviour {
 				Timer = Mathf.Clamp (Timer, 0,1);
 				VolumeB = Mathf.Lerp (0, Tracks[Track -1].VolumeLevel, Timer);
 				VolumeA = Mathf.Lerp (OldVolume, 0, Timer);
-				Timer += Time.deltaTime * Tracks[Track -1].FadeSpeed;
 			}
 		}
 
