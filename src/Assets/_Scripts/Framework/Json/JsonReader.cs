@@ -125,7 +125,7 @@ namespace Json
     {
       string val = firstCharacter.ToString() + ReadString(munericOrValueTerminators, false);
       decimal.Parse(val, NumberStyles.Number | NumberStyles.AllowExponent, cultureInfo);
-      return val;
+      return val.Trim();
     }
 
     bool CheckNull(char firstCharacter)
@@ -142,7 +142,7 @@ namespace Json
     {
       string val = firstCharacter.ToString() + ReadString(munericOrValueTerminators, false);
       bool.Parse(val);
-      return val;
+      return val.Trim();
     }
 
     string ReadString(char[] terminators, bool eatTerminator)
