@@ -638,9 +638,8 @@ namespace Json
         case JsonType.String:
           return new JsonData(this.GetString());
         case JsonType.Int:
-          return new JsonData(this.GetInt64());
         case JsonType.Double:
-          return new JsonData(this.GetDouble());
+          return (JsonData)this.MemberwiseClone();
         case JsonType.Boolean:
           return new JsonData(this.GetBoolean());
         default:
