@@ -679,7 +679,7 @@ namespace Json
           StringBuilder objBuilder = new StringBuilder();
           objBuilder.Append("{");
           foreach (var key in valueObject.Keys)
-            objBuilder.Append("\"" + key + "\":" + valueObject[key].ToString() + ",");
+            objBuilder.Append("\"" + ReplaceQuotes(key) + "\":" + valueObject[key].ToString() + ",");
           if (valueObject.Count > 0)
             objBuilder.Remove(objBuilder.Length - 1, 1);
           objBuilder.Append("}");
