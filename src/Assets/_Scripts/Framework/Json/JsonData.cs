@@ -638,9 +638,8 @@ namespace Json
         case JsonType.String:
           return new JsonData(this.GetString());
         case JsonType.Int:
-          return new JsonData(this.GetInt64());
         case JsonType.Double:
-          return new JsonData(this.GetDouble());
+          return (JsonData)this.MemberwiseClone();
         case JsonType.Boolean:
           return new JsonData(this.GetBoolean());
         default:
@@ -680,7 +679,7 @@ namespace Json
           StringBuilder objBuilder = new StringBuilder();
           objBuilder.Append("{");
           foreach (var key in valueObject.Keys)
-            objBuilder.Append("\"" + key + "\":" + valueObject[key].ToString() + ",");
+            objBuilder.Append("\"" + ReplaceQuotes(key) + "\":" + valueObject[key].ToString() + ",");
           if (valueObject.Count > 0)
             objBuilder.Remove(objBuilder.Length - 1, 1);
           objBuilder.Append("}");
