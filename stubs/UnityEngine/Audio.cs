@@ -28,7 +28,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour, IPlayback
 	{
 		public AudioClip clip;
-		public float volume = 1f;
+		float level = 1f;
 		public float pitch = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
@@ -37,6 +37,13 @@ namespace UnityEngine
 		public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
 		public float time;
 		bool playing;
+
+		// As Unity's, the volume stays between 0 and 1
+		public float volume
+		{
+			get { return level; }
+			set { level = Mathf.Clamp01(value); }
+		}
 
 		public bool isPlaying
 		{
