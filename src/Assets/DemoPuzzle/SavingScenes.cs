@@ -116,7 +116,13 @@ public class SavingScenes : MonoBehaviour {
 
 			//Opens the file and reads the data that has been stored
 			FileStream file = File.Open (Application.persistentDataPath + "/CurrentUserProgress.dat", FileMode.Open);
-			UserProgress UserInfo = (UserProgress)bf.Deserialize (file);
+			UserProgress UserInfo;
+			try {
+				UserInfo = (UserProgress)bf.Deserialize (file);
+			} catch {
+				file.Close ();//A refused file must not stay open, or no save can be written again
+				throw;
+			}
 
 
 			//Only load this save if the amount of levels(spaces in the array to save trues & falses) is the same
