@@ -15,7 +15,7 @@ public class RecapScreenController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		int LastLevelPlayed = 0;
-		if(SavingScenes.Saver.LevelsCompleted != null) {
+		if(SavingScenes.Saver != null && SavingScenes.Saver.LevelsCompleted != null) {
 			for(int i = SavingScenes.Saver.LevelsCompleted.Length - 1; i > 0; i--) {
 				if(SavingScenes.Saver.LevelsCompleted[i]) {
 					LastLevelPlayed = i;
