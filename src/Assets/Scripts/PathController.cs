@@ -103,7 +103,7 @@ public class PathController : MonoBehaviour
         {
             var accuratePoints = new List<Vector3>();
 
-            for (int j = 0; j < 100; j++)
+            for (int j = 0; j <= 100; j++)
             {
                 accuratePoints.Add(CachedBezier.CalculateBezierPoint(i, j / 100f));
             }
