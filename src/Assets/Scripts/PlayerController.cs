@@ -80,8 +80,6 @@ public class PlayerController : MonoBehaviour
     {
         var path = GameData.Instance.PathController;
 
-        path.Bezier[currSprite].Layers.ForEach(el => el.ActivateLayer(false));
-
         if (currPosition01 == 1)
         {
             currSprite = Mathf.Clamp(currSprite + 1, 0, path.Bezier.Count - 1);
@@ -94,6 +92,8 @@ public class PlayerController : MonoBehaviour
                 cameraReturnSpeed = 0;
             }
         }
+
+        path.Bezier[currSprite].Layers.ForEach(el => el.ActivateLayer(false));
 
         currSpeedTarget = speed;
         currAcceleration = MoveAcceleration;
