@@ -160,6 +160,8 @@ public class PlayerController : MonoBehaviour
 
     public void Update()
     {
+        PlayerCamera.transform.localPosition = Vector3.MoveTowards(PlayerCamera.transform.localPosition, Vector3.zero, Time.deltaTime * cameraReturnSpeed);
+
         if (Application.isPlaying && currSpeed == 0 && currAcceleration == 0)
         {
             return;
@@ -171,8 +173,6 @@ public class PlayerController : MonoBehaviour
         {
             return;
         }
-
-        PlayerCamera.transform.localPosition = Vector3.MoveTowards(PlayerCamera.transform.localPosition, Vector3.zero, Time.deltaTime * cameraReturnSpeed);
 
         currSpeed = Mathf.MoveTowards(currSpeed, currSpeedTarget, currAcceleration * Time.deltaTime);
 
