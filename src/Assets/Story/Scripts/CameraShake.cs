@@ -16,6 +16,7 @@ public class CameraShake : MonoBehaviour
   // Use this for initialization
   void Start () 
   {
+    TargetObject = transform;
   }
   
   public void Shake(float duration, Vector3 mult)
