@@ -80,8 +80,6 @@ public class PlayerController : MonoBehaviour
     {
         var path = GameData.Instance.PathController;
 
-        path.Bezier[currSprite].Layers.ForEach(el => el.ActivateLayer(false));
-
         if (currPosition01 == 1)
         {
             currSprite = Mathf.Clamp(currSprite + 1, 0, path.Bezier.Count - 1);
@@ -94,6 +92,8 @@ public class PlayerController : MonoBehaviour
                 cameraReturnSpeed = 0;
             }
         }
+
+        path.Bezier[currSprite].Layers.ForEach(el => el.ActivateLayer(false));
 
         currSpeedTarget = speed;
         currAcceleration = MoveAcceleration;
@@ -160,6 +160,8 @@ public class PlayerController : MonoBehaviour
 
     public void Update()
     {
+        PlayerCamera.transform.localPosition = Vector3.MoveTowards(PlayerCamera.transform.localPosition, Vector3.zero, Time.deltaTime * cameraReturnSpeed);
+
         if (Application.isPlaying && currSpeed == 0 && currAcceleration == 0)
         {
             return;
@@ -171,8 +173,6 @@ public class PlayerController : MonoBehaviour
         {
             return;
         }
-
-        PlayerCamera.transform.localPosition = Vector3.MoveTowards(PlayerCamera.transform.localPosition, Vector3.zero, Time.deltaTime * cameraReturnSpeed);
 
         currSpeed = Mathf.MoveTowards(currSpeed, currSpeedTarget, currAcceleration * Time.deltaTime);
 
