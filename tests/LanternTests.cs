@@ -1,19 +1,12 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Anim = UnityEngine.Animation;
 
 public class LanternTests : SceneTest
 {
 	readonly AnimationClip start = Animation("Start", 0.5f), loop = Animation("Loop", 1f, WrapMode.Loop), tapped = Animation("Tapped", 0.5f), wrong = Animation("Wrong", 0.5f);
 	readonly AudioClip flameOut = Clip("FlameOut", 1f);
-
-	// NGUI's camera sits in the plane of its widgets, a world unit a pixel here
-	static Camera Cam()
-	{
-		var camera = PixelCamera();
-		camera.transform.position = Vector3.zero;
-		return camera;
-	}
 
 	GameObject Flame(string name, float x, Component parent = null)
 	{
@@ -21,7 +14,7 @@ public class LanternTests : SceneTest
 		flame.transform.position = new Vector3(x, -100f, 0f);
 		flame.AddComponent<BoxCollider>().size = new Vector3(60f, 60f, 1f);
 		flame.AddComponent<AudioSource>().playOnAwake = false;
-		flame.AddComponent<UnityEngine.Animation>().clip = loop;
+		flame.AddComponent<Anim>().clip = loop;
 		return flame;
 	}
 
@@ -30,12 +23,11 @@ public class LanternTests : SceneTest
 		LanternPuzzle puzzle = null;
 		Launch(() =>
 		{
-			var camera = Cam();
 			var music = Add<AudioSource>("Lanterns");
 			music.clip = Clip("Music", 10f);
 			music.loop = true;
 			puzzle = music.gameObject.AddComponent<LanternPuzzle>();
-			puzzle.TheCamera = camera;
+			puzzle.TheCamera = PuzzleTests.Cam();
 			puzzle.MelmelinTriggerOff = Make("MelmelinTriggerOff");
 			puzzle.FlameOut = flameOut;
 			puzzle.Flames = new[] { Flame("A", -200f), Flame("B", 200f) };
@@ -54,11 +46,11 @@ public class LanternTests : SceneTest
 		var puzzle = Puzzle();
 		var a = puzzle.Flames[0];
 		Tap(ScreenOf(a.transform) + new Vector2(20f, 20f));
-		Assert.Same(tapped, a.GetComponent<UnityEngine.Animation>().clip);
+		Assert.Same(tapped, a.GetComponent<Anim>().clip);
 		Assert.True(a.GetComponent<AudioSource>().isPlaying && a.GetComponent<AudioSource>().clip == flameOut);
 		Assert.Equal(0.5f, puzzle.GetComponent<AudioSource>().volume);
 		Run(1.5f);
-		Assert.Same(loop, a.GetComponent<UnityEngine.Animation>().clip);
+		Assert.Same(loop, a.GetComponent<Anim>().clip);
 		Assert.Equal(1f, puzzle.GetComponent<AudioSource>().volume);
 		Host.SetTouches(new Touch { phase = TouchPhase.Began, position = ScreenOf(a.transform) }, new Touch { phase = TouchPhase.Began, position = ScreenOf(puzzle.Flames[1].transform) });
 		Step();
@@ -72,21 +64,21 @@ public class LanternTests : SceneTest
 	{
 		var puzzle = Puzzle();
 		TouchBegan(ScreenOf(puzzle.Flames[0].transform) + new Vector2(0f, 50f));
-		Assert.Same(loop, puzzle.Flames[0].GetComponent<UnityEngine.Animation>().clip);
+		Assert.Same(loop, puzzle.Flames[0].GetComponent<Anim>().clip);
 		Assert.Equal(1f, puzzle.GetComponent<AudioSource>().volume);
 	}
 
-	LanternAnagram Anagram(out UITexture fade)
+	UITexture fade;
+
+	LanternAnagram Anagram()
 	{
 		LanternAnagram anagram = null;
-		UITexture faded = null;
 		Launch(() =>
 		{
 			Add<SoundManager>("SoundManager");
-			var camera = Cam();
 			var layers = Make("Layers").transform;
 			anagram = Add<LanternAnagram>("Anagram", layers);
-			anagram.TheCamera = camera;
+			anagram.TheCamera = PuzzleTests.Cam();
 			anagram.MelmelinTriggerOff = Make("MelmelinTriggerOff");
 			anagram.WrongSound = Clip("Wrong", 1f);
 			anagram.WrongSoundSFX = new SFX();
@@ -98,15 +90,14 @@ public class LanternTests : SceneTest
 				label.transform.position = new Vector3(i * 60f - 60f, 300f, 0f);
 				return new LanternAnagram.Sequence { Letter = label.gameObject, RightSound = Clip("Note" + c, 1f), PossibleFlames = new[] { Flame("Flame" + c, i * 200f - 200f, layers) } };
 			}).ToArray();
-			faded = Add<UITexture>("Glow");
-			anagram.AlsoFadeOut = new[] { faded.gameObject };
+			fade = Add<UITexture>("Glow");
+			anagram.AlsoFadeOut = new[] { fade.gameObject };
 			anagram.FlameStartAnim = start;
 			anagram.FlameLoopAnim = loop;
 			anagram.FlameTappedAnim = tapped;
 			anagram.FlameWrongAnim = wrong;
 		});
 		Step();
-		fade = faded;
 		return anagram;
 	}
 
@@ -118,14 +109,13 @@ public class LanternTests : SceneTest
 	[Fact]
 	public void AnagramSpellsTheWord()
 	{
-		UITexture fade;
-		var anagram = Anagram(out fade);
+		var anagram = Anagram();
 		for (int i = 0; i < 3; i++)
 		{
 			TapFlame(anagram, i);
 			var flame = anagram.WordLength[i].PossibleFlames[0];
 			Assert.Same(anagram.WordLength[i].RightSound, flame.GetComponent<AudioSource>().clip);
-			Assert.Same(tapped, flame.GetComponent<UnityEngine.Animation>().clip);
+			Assert.Same(tapped, flame.GetComponent<Anim>().clip);
 			Run(0.6f);
 			Assert.True(anagram.WordLength[i].Letter.activeSelf);
 			Assert.Equal(new Vector3(i * 60f - 60f, 300f, 0f), anagram.WordLength[i].Letter.transform.position);
@@ -138,12 +128,11 @@ public class LanternTests : SceneTest
 	[Fact]
 	public void WrongTapResetsTheWord()
 	{
-		UITexture fade;
-		var anagram = Anagram(out fade);
+		var anagram = Anagram();
 		var flameN = anagram.WordLength[1].PossibleFlames[0];
 		TapFlame(anagram, 1);
-		Assert.Same(wrong, flameN.GetComponent<UnityEngine.Animation>().clip);
-		Assert.Contains(SoundManager.Instance.GetComponentsInChildren<AudioSource>(), s => s.isPlaying && s.clip == anagram.WrongSound);
+		Assert.Same(wrong, flameN.GetComponent<Anim>().clip);
+		Assert.Equal(1, PuzzleTests.Playing(anagram.WrongSound));
 		Run(0.5f);
 		var floating = flameN.GetComponent<LanternAnagramChild>().WrongLetterFloat;
 		Assert.True(floating.gameObject.activeSelf && floating.text == "N" && floating.transform.localPosition.y > 400f);
@@ -152,7 +141,7 @@ public class LanternTests : SceneTest
 		TapFlame(anagram, 2);
 		Run(1f);
 		Assert.False(anagram.WordLength[0].Letter.activeSelf);
-		Assert.All(anagram.WordLength, w => Assert.Same(loop, w.PossibleFlames[0].GetComponent<UnityEngine.Animation>().clip));
+		Assert.All(anagram.WordLength, w => Assert.Same(loop, w.PossibleFlames[0].GetComponent<Anim>().clip));
 		TapFlame(anagram, 0);
 		Assert.True(anagram.WordLength[0].Letter.activeSelf);
 		Assert.True(anagram.MelmelinTriggerOff.activeSelf);
