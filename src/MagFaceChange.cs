@@ -90,8 +90,8 @@ public class MagFaceChange : MonoBehaviour
 						enabled = false;
 						FaceReset();
 					}else{	// We're looping we can just carry on
-						SetUp();
 						FaceReset();
+						SetUp();
 					}
 				}// We hit a point where we need to stop
 				else if (Pause)
