@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -76,10 +75,6 @@ public abstract class PathLevelTest : SceneTest
 		return asset;
 	}
 
-	protected static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-	}
 }
 
 public class ActionTests : PathLevelTest

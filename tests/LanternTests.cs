@@ -27,7 +27,7 @@ public class LanternTests : SceneTest
 			music.clip = Clip("Music", 10f);
 			music.loop = true;
 			puzzle = music.gameObject.AddComponent<LanternPuzzle>();
-			puzzle.TheCamera = PuzzleTests.Cam();
+			puzzle.TheCamera = PixelCamera();
 			puzzle.MelmelinTriggerOff = Make("MelmelinTriggerOff");
 			puzzle.FlameOut = flameOut;
 			puzzle.Flames = new[] { Flame("A", -200f), Flame("B", 200f) };
@@ -78,7 +78,7 @@ public class LanternTests : SceneTest
 			Add<SoundManager>("SoundManager");
 			var layers = Make("Layers").transform;
 			anagram = Add<LanternAnagram>("Anagram", layers);
-			anagram.TheCamera = PuzzleTests.Cam();
+			anagram.TheCamera = PixelCamera();
 			anagram.MelmelinTriggerOff = Make("MelmelinTriggerOff");
 			anagram.WrongSound = Clip("Wrong", 1f);
 			anagram.WrongSoundSFX = new SFX();

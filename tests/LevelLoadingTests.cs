@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,10 +12,6 @@ public class LevelLoadingTests : SceneTest
 		return loader;
 	}
 
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-	}
 
 	[Fact]
 	public void LoadsLevels()

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -85,10 +84,8 @@ public class MotionTests : SceneTest
 			face.Target = Pt(10f, 0f, 50f); face.Strength = 5f;
 			var cm = At<ClampMovement>(8f, 20f);
 			clamp = cm.transform;
-			foreach (var f in new[] { "maximum", "minimum" })
-			{
-				typeof(ClampMovement).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cm, new Vector2(f == "maximum" ? 5f : -5f, 0f));
-			}
+			Set(cm, "maximum", new Vector2(5f, 0f));
+			Set(cm, "minimum", new Vector2(-5f, 0f));
 			lead = Make("Lead").transform;
 			lead.eulerAngles = new Vector3(0f, 0f, 30f);
 			var wf = Add<WaveFollow>("Wave");

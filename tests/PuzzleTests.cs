@@ -4,14 +4,6 @@ using Xunit;
 
 public class PuzzleTests : SceneTest
 {
-	// NGUI's camera sits in the plane of its widgets, a world unit a pixel here
-	internal static Camera Cam()
-	{
-		var camera = PixelCamera();
-		camera.transform.position = Vector3.zero;
-		return camera;
-	}
-
 	internal static int Playing(AudioClip clip)
 	{
 		return SoundManager.Instance.GetComponentsInChildren<AudioSource>().Count(s => s.isPlaying && s.clip == clip);
@@ -24,7 +16,7 @@ public class PuzzleTests : SceneTest
 		{
 			Add<SoundManager>("SoundManager");
 			jumble = Add<ClearWordJumble>("Jumble");
-			jumble.TheCamera = Cam();
+			jumble.TheCamera = PixelCamera();
 			jumble.Swiping = swiping;
 			jumble.MusicControl = Add<ClearWordJumbleMusic>("Music");
 			jumble.MusicControl.MusicPlayer = jumble.MusicControl.gameObject.AddComponent<AudioSource>();
@@ -84,7 +76,7 @@ public class PuzzleTests : SceneTest
 			peer = Add<TapToPeer>("Peer");
 			peer.gameObject.AddComponent<UITextureSliced>().alpha = 0f;
 			peer.gameObject.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
-			peer.TheCamera = Cam();
+			peer.TheCamera = PixelCamera();
 			peer.MelmelinTriggerOff = Make("MelmelinTriggerOff");
 			peer.IncreaseMaxMin = new Vector2(40f, 30f);
 			peer.DelayTrigger = 0.5f;
@@ -308,7 +300,7 @@ public class PuzzleTests : SceneTest
 			}
 			Add<DisableColiders>("Pins").DestroyColiders = new[] { new Vector2(1f, 2f), new Vector2(5f, 6f) };
 			pointer = Add<MoveToMousePress>("Light");
-			pointer.TheCamera = Cam();
+			pointer.TheCamera = PixelCamera();
 			pointer.transform.position = new Vector3(0f, 0f, 5f);
 		});
 		Step();

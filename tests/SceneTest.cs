@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // The shared scene helper: each test starts from an empty world, builds the few objects its job needs as a level
@@ -42,17 +43,22 @@ public abstract class SceneTest : IDisposable
 		return Make(name, parent).AddComponent<T>();
 	}
 
+	// A field that the scene file holds but the script keeps private
+	protected static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
 	protected static T Asset<T>() where T : ScriptableObject
 	{
 		return ScriptableObject.CreateInstance<T>();
 	}
 
-	// A camera whose world units are screen pixels, the screen's centre at the world's origin
+	// NGUI's camera: in the plane of its widgets, a world unit a screen pixel, the screen's centre at the origin
 	protected static Camera PixelCamera(string name = "Camera")
 	{
 		var camera = Add<Camera>(name);
 		camera.orthographicSize = Screen.height / 2f;
-		camera.transform.position = new Vector3(0f, 0f, -100f);
 		return camera;
 	}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -101,7 +100,7 @@ public class SoundTests : SceneTest
 		Launch(() =>
 		{
 			bell = Add<MELMELINSound>("Bell");
-			typeof(MELMELINSound).GetField("sound", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(bell, sfx);
+			Set(bell, "sound", sfx);
 		});
 		var source = bell.GetComponent<AudioSource>();
 		Assert.True(source.isPlaying && source.clip == sfx.Clip && source.volume >= .2f && source.volume <= .4f);

@@ -12,7 +12,7 @@ public class TapFeedbackTests : SceneTest
 		{
 			cam = PixelCamera();
 			box = Add<BoxCollider>("Box");
-			box.transform.position = new Vector3(200f, 0f, -99f);
+			box.transform.position = new Vector3(200f, 0f, 1f);
 			box.size = new Vector3(100f, 100f, 1f);
 			var fb = Add<UITexture>("Feedback", cam);
 			var child = fb.gameObject.AddComponent<TapScreenFeedbackChild>();
@@ -28,7 +28,7 @@ public class TapFeedbackTests : SceneTest
 		Tap(ScreenOf(box));
 		Assert.All(fbs, f => Assert.Equal(0f, f.GetComponent<UITexture>().alpha));
 		TouchBegan(new Vector2(100f, 100f));
-		Assert.Equal(new Vector3(-412f, -284f, -99.6f), fbs[0].transform.position);
+		Assert.Equal(new Vector3(-412f, -284f, 0.4f), fbs[0].transform.position);
 		Run(0.5f);
 		Assert.InRange(fbs[0].GetComponent<UITexture>().alpha, 0.4f, 0.6f);
 		Assert.InRange(fbs[0].transform.localScale.x, 2.6f, 3.4f);
