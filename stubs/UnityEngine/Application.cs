@@ -8,8 +8,7 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		LinuxPlayer,
-		IPhonePlayer,
-		Android
+		IPhonePlayer
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -22,7 +21,7 @@ namespace UnityEngine
 		}
 
 		public bool allowSceneActivation = true;
-		public bool isDone { get; internal set; }
+		internal bool isDone;
 
 		public float progress
 		{
@@ -37,7 +36,7 @@ namespace UnityEngine
 		public static int loadedLevel { get; private set; }
 		public static string loadedLevelName { get; private set; }
 		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get; internal set; }
+		public static RuntimePlatform platform { get; private set; }
 		public static string persistentDataPath { get; internal set; }
 		public static string dataPath { get; internal set; }
 

@@ -10,9 +10,8 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public int samples { get; private set; }
-		public int channels { get; private set; }
-		public int frequency { get; private set; }
+		int samples;
+		int frequency;
 
 		public float length
 		{
@@ -21,7 +20,7 @@ namespace UnityEngine
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+			return new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
 		}
 	}
 

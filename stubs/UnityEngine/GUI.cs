@@ -72,10 +72,6 @@ namespace UnityEngine
 			return Input.GetMouseButton(0) && PointerIn(position) && repeatedThisCall.Add(position);
 		}
 
-		public static void Label(Rect position, string text)
-		{
-		}
-
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
 		}

@@ -93,10 +93,5 @@ namespace UnityEngine
 			Application.persistentDataPath = persistentDataPath;
 			Application.dataPath = dataPath;
 		}
-
-		public static void SetPlatform(RuntimePlatform platform)
-		{
-			Application.platform = platform;
-		}
 	}
 }

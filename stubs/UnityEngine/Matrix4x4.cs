@@ -1,190 +1,43 @@
-// Stand-in for Unity's engine (UnityEngine): Matrix4x4, written for the scripts under src/.
-using System;
-using System.Globalization;
-
+// Stand-in for Unity's engine (UnityEngine): Matrix4x4, as much as a camera's projection takes.
 namespace UnityEngine
 {
-	public struct Matrix4x4 : IEquatable<Matrix4x4>
+	public struct Matrix4x4
 	{
-		public float m00, m10, m20, m30;
-		public float m01, m11, m21, m31;
-		public float m02, m12, m22, m32;
-		public float m03, m13, m23, m33;
-
-		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
+		public float m00, m01, m02, m03;
+		public float m10, m11, m12, m13;
+		public float m20, m21, m22, m23;
+		public float m30, m31, m32, m33;
 
 		public static Matrix4x4 identity
 		{
-			get
-			{
-				Matrix4x4 m = new Matrix4x4();
-				m.m00 = 1f;
-				m.m11 = 1f;
-				m.m22 = 1f;
-				m.m33 = 1f;
-				return m;
-			}
+			get { return Scale(Vector3.one); }
 		}
 
-		// Column-major index: index = row + column * 4.
-		public float this[int index]
+		public static Matrix4x4 Scale(Vector3 vector)
 		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return m00;
-					case 1: return m10;
-					case 2: return m20;
-					case 3: return m30;
-					case 4: return m01;
-					case 5: return m11;
-					case 6: return m21;
-					case 7: return m31;
-					case 8: return m02;
-					case 9: return m12;
-					case 10: return m22;
-					case 11: return m32;
-					case 12: return m03;
-					case 13: return m13;
-					case 14: return m23;
-					case 15: return m33;
-					default: throw new IndexOutOfRangeException("Invalid matrix index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: m00 = value; break;
-					case 1: m10 = value; break;
-					case 2: m20 = value; break;
-					case 3: m30 = value; break;
-					case 4: m01 = value; break;
-					case 5: m11 = value; break;
-					case 6: m21 = value; break;
-					case 7: m31 = value; break;
-					case 8: m02 = value; break;
-					case 9: m12 = value; break;
-					case 10: m22 = value; break;
-					case 11: m32 = value; break;
-					case 12: m03 = value; break;
-					case 13: m13 = value; break;
-					case 14: m23 = value; break;
-					case 15: m33 = value; break;
-					default: throw new IndexOutOfRangeException("Invalid matrix index!");
-				}
-			}
+			return new Matrix4x4 { m00 = vector.x, m11 = vector.y, m22 = vector.z, m33 = 1f };
 		}
 
-		public float this[int row, int column]
+		float[] Cells()
 		{
-			get { return this[row + column * 4]; }
-			set { this[row + column * 4] = value; }
-		}
-
-		public static Matrix4x4 Scale(Vector3 v)
-		{
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = v.x;
-			m.m11 = v.y;
-			m.m22 = v.z;
-			m.m33 = 1f;
-			return m;
+			return new[] { m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33 };
 		}
 
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
 		{
-			Matrix4x4 r = new Matrix4x4();
-			for (int row = 0; row < 4; row++)
-			{
-				for (int col = 0; col < 4; col++)
-				{
-					float sum = 0f;
-					for (int k = 0; k < 4; k++)
-					{
-						sum += a[row, k] * b[k, col];
-					}
-					r[row, col] = sum;
-				}
-			}
-			return r;
-		}
-
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			float x = m00 * p.x + m01 * p.y + m02 * p.z + m03;
-			float y = m10 * p.x + m11 * p.y + m12 * p.z + m13;
-			float z = m20 * p.x + m21 * p.y + m22 * p.z + m23;
-			float w = 1f / (m30 * p.x + m31 * p.y + m32 * p.z + m33);
-			return new Vector3(x * w, y * w, z * w);
-		}
-
-		public Vector3 MultiplyPoint3x4(Vector3 p)
-		{
-			return new Vector3(
-				m00 * p.x + m01 * p.y + m02 * p.z + m03,
-				m10 * p.x + m11 * p.y + m12 * p.z + m13,
-				m20 * p.x + m21 * p.y + m22 * p.z + m23);
-		}
-
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
-		}
-
-		public static bool operator ==(Matrix4x4 a, Matrix4x4 b)
-		{
-			for (int col = 0; col < 4; col++)
-			{
-				float sum = 0f;
-				for (int row = 0; row < 4; row++)
-				{
-					float d = a[row, col] - b[row, col];
-					sum += d * d;
-				}
-				if (!(sum < 9.99999944E-11f))
-				{
-					return false;
-				}
-			}
-			return true;
-		}
-
-		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) { return !(a == b); }
-
-		public bool Equals(Matrix4x4 other)
-		{
+			float[] x = a.Cells(), y = b.Cells(), c = new float[16];
 			for (int i = 0; i < 16; i++)
 			{
-				if (!this[i].Equals(other[i]))
+				for (int k = 0; k < 4; k++)
 				{
-					return false;
+					c[i] += x[i / 4 * 4 + k] * y[k * 4 + i % 4];
 				}
 			}
-			return true;
-		}
-
-		public override bool Equals(object other) { return other is Matrix4x4 && Equals((Matrix4x4)other); }
-
-		public override int GetHashCode()
-		{
-			int h = 0;
-			for (int i = 0; i < 16; i++)
+			return new Matrix4x4
 			{
-				h = h * 31 + this[i].GetHashCode();
-			}
-			return h;
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture,
-				"{0:F5}\t{1:F5}\t{2:F5}\t{3:F5}\n{4:F5}\t{5:F5}\t{6:F5}\t{7:F5}\n{8:F5}\t{9:F5}\t{10:F5}\t{11:F5}\n{12:F5}\t{13:F5}\t{14:F5}\t{15:F5}\n",
-				m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33);
+				m00 = c[0], m01 = c[1], m02 = c[2], m03 = c[3], m10 = c[4], m11 = c[5], m12 = c[6], m13 = c[7],
+				m20 = c[8], m21 = c[9], m22 = c[10], m23 = c[11], m30 = c[12], m31 = c[13], m32 = c[14], m33 = c[15]
+			};
 		}
 	}
 }

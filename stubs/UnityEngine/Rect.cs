@@ -1,112 +1,41 @@
-// Stand-in for Unity's engine (UnityEngine): Rect, written for the scripts under src/.
+// Stand-in for Unity's engine (UnityEngine): Rect, by its corner, width and height.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
 	public struct Rect : IEquatable<Rect>
 	{
-		float m_x;
-		float m_y;
-		float m_width;
-		float m_height;
-
 		public Rect(float x, float y, float width, float height)
 		{
-			m_x = x;
-			m_y = y;
-			m_width = width;
-			m_height = height;
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
 		}
 
-		public float x { get { return m_x; } set { m_x = value; } }
-		public float y { get { return m_y; } set { m_y = value; } }
-		public float width { get { return m_width; } set { m_width = value; } }
-		public float height { get { return m_height; } set { m_height = value; } }
-
-		public float xMin
-		{
-			get { return m_x; }
-			set
-			{
-				float oldMax = xMax;
-				m_x = value;
-				m_width = oldMax - m_x;
-			}
-		}
-
-		public float yMin
-		{
-			get { return m_y; }
-			set
-			{
-				float oldMax = yMax;
-				m_y = value;
-				m_height = oldMax - m_y;
-			}
-		}
-
-		public float xMax { get { return m_x + m_width; } set { m_width = value - m_x; } }
-		public float yMax { get { return m_y + m_height; } set { m_height = value - m_y; } }
-
-		public Vector2 position
-		{
-			get { return new Vector2(m_x, m_y); }
-			set
-			{
-				m_x = value.x;
-				m_y = value.y;
-			}
-		}
-
-		public Vector2 size
-		{
-			get { return new Vector2(m_width, m_height); }
-			set
-			{
-				m_width = value.x;
-				m_height = value.y;
-			}
-		}
-
-		public Vector2 center
-		{
-			get { return new Vector2(m_x + m_width / 2f, m_y + m_height / 2f); }
-			set
-			{
-				m_x = value.x - m_width / 2f;
-				m_y = value.y - m_height / 2f;
-			}
-		}
+		public float x { get; set; }
+		public float y { get; set; }
+		public float width { get; set; }
+		public float height { get; set; }
 
 		public bool Contains(Vector2 point)
 		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+			return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
 		}
-
-		public bool Contains(Vector3 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public static bool operator ==(Rect a, Rect b)
-		{
-			return a.m_x == b.m_x && a.m_y == b.m_y && a.m_width == b.m_width && a.m_height == b.m_height;
-		}
-
-		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
 
 		public bool Equals(Rect other)
 		{
-			return m_x.Equals(other.m_x) && m_y.Equals(other.m_y) && m_width.Equals(other.m_width) && m_height.Equals(other.m_height);
+			return x == other.x && y == other.y && width == other.width && height == other.height;
 		}
 
-		public override bool Equals(object other) { return other is Rect && Equals((Rect)other); }
-		public override int GetHashCode() { return HashCode.Combine(m_x, m_y, m_width, m_height); }
-
-		public override string ToString()
+		public override bool Equals(object other)
 		{
-			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_x, m_y, m_width, m_height);
+			return other is Rect && Equals((Rect)other);
+		}
+
+		public override int GetHashCode()
+		{
+			return HashCode.Combine(x, y, width, height);
 		}
 	}
 }
