@@ -49,15 +49,7 @@ public class LayerController : MonoBehaviour
 			action.OnUpdate(this);
 		}
 
-		bool tapped = Input.GetMouseButtonDown(0);
-
-		foreach (Touch touch in Input.touches)
-		{
-			if (touch.phase == TouchPhase.Began)
-			{
-				tapped = true;
-			}
-		}
+		bool tapped = Tapped();
 
 		foreach (StoryTransition transition in StoryEngine.Transitions)
 		{
@@ -68,6 +60,22 @@ public class LayerController : MonoBehaviour
 				transition.PlayerTapsScreen(this);
 			}
 		}
+	}
+
+	// A tap or click on the screen in this frame
+	public static bool Tapped()
+	{
+		bool tapped = Input.GetMouseButtonDown(0);
+
+		foreach (Touch touch in Input.touches)
+		{
+			if (touch.phase == TouchPhase.Began)
+			{
+				tapped = true;
+			}
+		}
+
+		return tapped;
 	}
 
 	public void SetBool(string key, bool value, PrefsSource source)

@@ -6,17 +6,7 @@ public class TriggerTapScreen : TriggerBase
 	{
 		base.OnUpdate(layer);
 
-		bool tapped = Input.GetMouseButtonDown(0);
-
-		foreach (Touch touch in Input.touches)
-		{
-			if (touch.phase == TouchPhase.Began)
-			{
-				tapped = true;
-			}
-		}
-
-		if (tapped)
+		if (LayerController.Tapped())
 		{
 			TryActivate();
 		}
