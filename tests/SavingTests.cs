@@ -39,6 +39,8 @@ public class SavingTests : SceneTest
 		Application.LoadLevel(61);
 		Step(2);
 		Assert.True(second == null && SavingScenes.Saver == saver);
+		Application.LoadLevel(5);
+		Step(2);
 		Start(i => Add<LoadSave>("LoadSave"));
 		saver = SavingScenes.Saver;
 		Assert.True(saver.LevelsCompleted[0] && saver.LevelsCompleted[61] && saver.PuzzleOpened02);
@@ -81,6 +83,7 @@ public class SavingTests : SceneTest
 		Assert.True(SavingScenes.Saver.LevelsCompleted[2]);
 	}
 
+	// With no levels given, what the save file holds is continued
 	int Continue(params int[] completed)
 	{
 		Start(i =>
@@ -91,12 +94,15 @@ public class SavingTests : SceneTest
 				Add<LoadLevelFromSave>("Continue").StatueRoomsRange = new Vector2(59, 61);
 			}
 		});
-		SavingScenes.Saver.LevelsCompleted = new bool[80];
-		foreach (int level in completed)
+		if (completed.Length > 0)
 		{
-			SavingScenes.Saver.LevelsCompleted[level] = true;
+			SavingScenes.Saver.LevelsCompleted = new bool[80];
+			foreach (int level in completed)
+			{
+				SavingScenes.Saver.LevelsCompleted[level] = true;
+			}
+			SavingScenes.Saver.LastLevelOpen = 55;
 		}
-		SavingScenes.Saver.LastLevelOpen = 55;
 		Run(3f);
 		return Application.loadedLevel;
 	}
@@ -107,6 +113,12 @@ public class SavingTests : SceneTest
 		Assert.Equal(10, Continue(3, 10, 76));
 		Assert.Equal(55, Continue(3, 60, 76));
 		Assert.Equal(0, Continue(10));
+		SavingScenes.Saver.LevelsCompleted[3] = true;
+		Application.LoadLevel(61);
+		Step(2);
+		Application.LoadLevel(5);
+		Step(2);
+		Assert.Equal(61, Continue());
 	}
 
 	[Fact]

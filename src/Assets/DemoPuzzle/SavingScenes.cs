@@ -85,9 +85,9 @@ public class SavingScenes : MonoBehaviour {
 		
 
 		if (Level >= 60) {
-			UserInfo.LastLevelOpen = Level;
 			LastLevelOpen=Level;
 		}
+		UserInfo.LastLevelOpen = LastLevelOpen;
 
 		bf.Serialize (file, UserInfo);//Then will give the Serialization binary formataer the 'SaveFile' called 'file', along with the data 'UserInfo'
 		file.Close ();//Stop using this file once serialization has been complete
