@@ -59,8 +59,24 @@ public class PathTests : PathLevelTest
 			Host.SetPointer(from + by * i, true);
 			Step();
 		}
+		Step();
 		Host.SetPointer(from + by * frames, false);
 		Step();
+	}
+
+	// The largest turn away from rest, on any axis, over the frames of the time given
+	static float Turn(Transform target, float seconds)
+	{
+		float most = 0;
+		for (float end = Time.time + seconds; Time.time < end; Step())
+		{
+			var angles = target.localEulerAngles;
+			foreach (float angle in new[] { angles.x, angles.y, angles.z })
+			{
+				most = Mathf.Max(most, Mathf.Abs(angle > 180 ? angle - 360 : angle));
+			}
+		}
+		return most;
 	}
 
 	[Fact]
@@ -74,7 +90,7 @@ public class PathTests : PathLevelTest
 			Node(300);
 			pan = Button(layer, New<CommandAllowPanning>(c => { c.Up = 50; c.Down = 40; c.Left = 100; c.Right = 80; }));
 			back = Button(layer, New<CommandReturnCamera>(c => c.Duration = 1));
-			shake = Button(layer, New<CommandCameraShake>(c => c.Duration = 1));
+			shake = Button(layer, New<CommandCameraShake>(c => { c.Duration = 1; c.Scale = new Vector3(10, 10, 0); }));
 			var screen = Add<ShakeScreen>("Shake");
 			screen.Delay = 0.5f;
 			screen.MainCamera = Add<Camera>("Main");
@@ -83,9 +99,7 @@ public class PathTests : PathLevelTest
 		});
 		Run(0.45f);
 		Assert.Equal(Vector3.zero, other.localEulerAngles);
-		Run(0.3f);
-		Assert.NotEqual(Vector3.zero, other.localEulerAngles);
-		Run(0.5f);
+		Assert.InRange(Turn(other, 0.8f), 1f, 20f);
 		Assert.Equal(Vector3.zero, other.localEulerAngles);
 		Drag(new Vector2(500, 400), new Vector2(30, 30), 10);
 		Assert.Equal(Vector3.zero, cam.localPosition);
@@ -100,10 +114,12 @@ public class PathTests : PathLevelTest
 		Run(0.5f);
 		Assert.Equal(Vector3.zero, cam.localPosition);
 		Assert.False(player.TouchHandler.AllowPanning);
+		pan.gameObject.SendMessage("OnClick");
+		Drag(new Vector2(200, 100), new Vector2(-2, 0), 1);
+		Run(1f);
+		Assert.Equal(new Vector3(50, 0, 0), cam.localPosition);
 		shake.gameObject.SendMessage("OnClick");
-		Run(0.5f);
-		Assert.NotEqual(Vector3.zero, cam.localEulerAngles);
-		Run(0.6f);
+		Assert.InRange(Turn(cam, 1.1f), 1f, 10f);
 		Assert.Equal(Vector3.zero, cam.localEulerAngles);
 		Assert.Empty(Host.Log.FindAll(l => l.Contains("Exception")));
 	}
@@ -134,6 +150,7 @@ public class PathTests : PathLevelTest
 		{
 			Action(Node(0), New<TriggerTapScreen>(), New<CommandMoveCamera>());
 			Node(300);
+			player.transform.position = new Vector3(50, 0, 0);
 			walk = cam.gameObject.AddComponent<WalkingController>();
 			walk.XValue = 4;
 			walk.YValue = 6;

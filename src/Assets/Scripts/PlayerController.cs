@@ -162,6 +162,11 @@ public class PlayerController : MonoBehaviour
     {
         PlayerCamera.transform.localPosition = Vector3.MoveTowards(PlayerCamera.transform.localPosition, Vector3.zero, Time.deltaTime * cameraReturnSpeed);
 
+        if (PlayerCamera.transform.localPosition == Vector3.zero)
+        {
+            cameraReturnSpeed = 0;
+        }
+
         if (Application.isPlaying && currSpeed == 0 && currAcceleration == 0)
         {
             return;

@@ -26,6 +26,7 @@ public class WalkingController : MonoBehaviour
 	void Start ()
 	{
 		WalkingTimer = 0;
+		OldPos = transform.position;
 	}
 	
 	// Update is called once per frame

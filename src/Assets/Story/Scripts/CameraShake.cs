@@ -57,11 +57,13 @@ public class CameraShake : MonoBehaviour
     
     var tr = TargetObject;
     var pos = tr.localEulerAngles;
+    var angles = pos;
     
     while(crtIsRunning)
     {
       var target = pos + new Vector3(Vector3.Dot(xmatrix, currOffset), Vector3.Dot(ymatrix, currOffset), Vector3.Dot(zmatrix, currOffset));
-      tr.localEulerAngles = forceSet ? target : Vector3.MoveTowards(tr.localEulerAngles, target, Time.deltaTime * followSpeed);
+      angles = forceSet ? target : Vector3.MoveTowards(angles, target, Time.deltaTime * followSpeed);
+      tr.localEulerAngles = angles;
 
       yield return 0;
     }
