@@ -167,7 +167,7 @@ namespace Json
           this.value = 0.ToString();
           break;
         case JsonType.Boolean:
-          this.value = true.ToString();
+          this.value = true.ToString().ToLower();
           break;
         default:
           break;
@@ -564,7 +564,7 @@ namespace Json
         case JsonType.Int:
         case JsonType.Double:
         case JsonType.Boolean:
-          return this.value.Equals(x.value);
+          return string.Equals(this.value, x.value);
         default:
           return false;
       }
@@ -649,7 +649,7 @@ namespace Json
 
     string ReplaceQuotes(string str)
     {
-      return str.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\t", "\\t");
+      return str.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\t", "\\t").Replace("\r", "\\r").Replace("\b", "\\b").Replace("\f", "\\f");
     }
 
     public string ToJsonString()
@@ -664,7 +664,7 @@ namespace Json
         case JsonType.Double:
           return this.value;
         case JsonType.String:
-          return "\"" + ReplaceQuotes(this.value) + "\"";
+          return this.value == null ? "null" : "\"" + ReplaceQuotes(this.value) + "\"";
         case JsonType.Array:
           StringBuilder arrBuilder = new StringBuilder();
           arrBuilder.Append("[");

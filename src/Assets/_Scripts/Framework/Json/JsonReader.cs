@@ -182,6 +182,18 @@ namespace Json
           {
             ch = '\t';
           }
+          else if(ch == 'r')
+          {
+            ch = '\r';
+          }
+          else if(ch == 'b')
+          {
+            ch = '\b';
+          }
+          else if(ch == 'f')
+          {
+            ch = '\f';
+          }
           else if (ch == 'u')
           {
             uint value = HexCharToInt((char)reader.Read());

@@ -26,7 +26,7 @@ namespace Json
 
       foreach (FieldInfo field in fields)
       {
-        if (GetJsonName(field) == name)
+        if (field.Name != name && GetJsonName(field) == name)
         {
           return field.GetValue(null);
         }
