@@ -121,7 +121,7 @@ public class LanternAnagram : MonoBehaviour
 						{
 							Vector3 Dist = TheCamera.WorldToScreenPoint(LAChild[i].MyStartPos);
 
-							if (Vector3.Distance(Dist, TappedPoint) < TapRange(LAChild[i]))
+							if (Vector2.Distance(Dist, TappedPoint) < TapRange(LAChild[i]))
 							{
 								CheckTappedObj(LAChild[i]);
 							}
@@ -279,7 +279,7 @@ public class LanternAnagram : MonoBehaviour
 		{
 			if(TappedObj.MyIndex[i] == NextLetterToPress)
 			{
-				PlayRightSound(TappedObj.MyAudio, WordLength[TappedObj.MyIndex[0]].RightSound);
+				PlayRightSound(TappedObj.MyAudio, WordLength[TappedObj.MyIndex[i]].RightSound);
 				
 				TappedObj.RightLetter[i].transform.position = TappedObj.transform.position;
 				TappedObj.RightLetter[i].SetActive(true);

@@ -72,7 +72,7 @@ public class LanternPuzzle : MonoBehaviour
 						{
 							Vector3 Dist = TheCamera.WorldToScreenPoint(Flames[i].transform.position);
 
-							if (Vector3.Distance(Dist, TappedPoint) < TapRange(MyBox[i], Flames[i].transform.position))
+							if (Vector2.Distance(Dist, TappedPoint) < TapRange(MyBox[i], Flames[i].transform.position))
 							{
 								IsOn[i] = false;
 								

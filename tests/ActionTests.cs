@@ -155,7 +155,7 @@ public class ActionTests : PathLevelTest
 		Assert.Equal(1, Get("started"));
 		Assert.Equal(0, Get("finished"));
 		Assert.Equal(0, Get("in"));
-		Assert.Equal(2, Get("out"));
+		Assert.Equal(1, Get("out"));
 		Assert.Equal(0, Get("apart"));
 		cam.localPosition = new Vector3(100, 0, 0);
 		b.transform.localPosition = new Vector3(20, 0, 0);
@@ -164,10 +164,13 @@ public class ActionTests : PathLevelTest
 		Run(0.2f);
 		Assert.Equal(1, Get("started"));
 		Assert.Equal(1, Get("finished"));
-		Assert.Equal(2, Get("out"));
-		Assert.True(Get("in") > 10);
+		Assert.Equal(1, Get("out"));
+		Assert.Equal(1, Get("in"));
 		Assert.Equal(1, Get("apart"));
 		Assert.Equal(1, Get("area"));
+		cam.localPosition = Vector3.zero;
+		Step();
+		Assert.Equal(2, Get("out"));
 		layer.ActivateLayer(false);
 		button.gameObject.SendMessage("OnClick");
 		Assert.Equal(1, Get("area"));

@@ -3,7 +3,7 @@ using Xunit;
 
 public class EnableTests : SceneTest
 {
-	GameObject x, y, z, w, near, far, pl, tap, t1, t2;
+	GameObject x, y, z, w, x2, y2, near, far, pl, tap, t1, t2;
 	GameObject[] l;
 	UIPanel b;
 	EnableWhenInRange range;
@@ -28,6 +28,8 @@ public class EnableTests : SceneTest
 			x = Off("X"); y = Make("Y"); z = Off("Z"); w = Off("W"); b = Add<UIPanel>("B");
 			var delay = Add<EnableDisableDelay>("Delay");
 			delay.EnableObjects = new[] { x }; delay.EnableDelay = 0.5f; delay.DisableObjects = new[] { y }; delay.DisableDelay = 1f;
+			var early = Add<EnableDisableDelay>("Early");
+			early.EnableObjects = new[] { x2 = Off("X2") }; early.EnableDelay = 0.5f; early.DisableObjects = new[] { y2 = Make("Y2") }; early.DisableDelay = 0.2f;
 			var seq = Add<EnableComponetGameobject>("Seq");
 			seq.GameObjects = new[] { new EnableComponetGameobject.SequenceA { TheGameObject = z, SetState = true, Delay = 0.5f } };
 			seq.Scripts = new[] { new EnableComponetGameobject.SequenceB { TheScript = b, Delay = 1f } };
@@ -74,6 +76,7 @@ public class EnableTests : SceneTest
 		Assert.False(x.activeSelf || z.activeSelf);
 		Run(0.3f);
 		Assert.True(x.activeSelf && z.activeSelf && y.activeSelf && b.enabled && near.activeSelf);
+		Assert.True(x2.activeSelf && !y2.activeSelf);
 		Assert.True(box.IsPlaying("b"));
 		pl.transform.position = new Vector3(0f, 0f, -15f);
 		Run(0.55f);

@@ -20,17 +20,18 @@ public class PathTests : PathLevelTest
 			float[] z = { 0, 300, 600, 900 };
 			for (int i = 0; i < 4; i++)
 			{
-				var layer = Node(z[i], i != 1);
+				var layer = Node(z[i], i == 0 || i == 2);
 				buttons[i] = Button(layer, Count(layer.name));
 				Action(layer, New<TriggerTapScreen>(), New<CommandMoveCamera>(c => c.Speed = 300));
 			}
+			path.transform.position = new Vector3(10, 0, 0);
 		});
 		Step();
 		Assert.Equal(new[] { true, false, false, false }, System.Array.ConvertAll(buttons, Active));
 		Assert.Equal(900f, path.CachedTotalLength, 1);
 		Assert.Equal(300f, path.CachedLengths[1], 1);
-		Assert.Equal(new Vector3(0, 0, 450), path.PointOn(450));
-		Assert.Equal(new Vector3(0, 0, 450), path.PointOnSprite(1, 0.5f));
+		Assert.Equal(new Vector3(10, 0, 450), path.PointOn(450));
+		Assert.Equal(new Vector3(10, 0, 450), path.PointOnSprite(1, 0.5f));
 		Tap(Vector2.zero);
 		Step(3);
 		Assert.True(player.currSpeed > 0 && player.currSpeed < 300);
@@ -39,7 +40,7 @@ public class PathTests : PathLevelTest
 		Assert.True(player.transform.localPosition.z > 300 && player.currSpeed == 300);
 		Assert.Equal(new[] { false, false, false, false }, System.Array.ConvertAll(buttons, Active));
 		Run(2f);
-		Assert.Equal(new Vector3(0, 0, 600), player.transform.localPosition);
+		Assert.Equal(new Vector3(10, 0, 600), player.transform.localPosition);
 		Assert.Equal(new[] { false, false, true, false }, System.Array.ConvertAll(buttons, Active));
 		Assert.Equal(2f / 3f, player.GetGlobalPosition01(), 3);
 		int sprite;
@@ -50,6 +51,10 @@ public class PathTests : PathLevelTest
 		Tap(Vector2.zero);
 		Step(3);
 		Assert.Equal(new[] { false, false, false, false }, System.Array.ConvertAll(buttons, Active));
+		Run(2f);
+		Assert.Equal(new Vector3(10, 0, 900), player.transform.localPosition);
+		Assert.Equal(new[] { false, false, false, true }, System.Array.ConvertAll(buttons, Active));
+		Assert.Empty(Host.Log.FindAll(l => l.Contains("Exception")));
 	}
 
 	static void Drag(Vector2 from, Vector2 by, int frames)
@@ -59,7 +64,6 @@ public class PathTests : PathLevelTest
 			Host.SetPointer(from + by * i, true);
 			Step();
 		}
-		Step();
 		Host.SetPointer(from + by * frames, false);
 		Step();
 	}
@@ -119,6 +123,8 @@ public class PathTests : PathLevelTest
 		Run(1f);
 		Assert.Equal(new Vector3(50, 0, 0), cam.localPosition);
 		shake.gameObject.SendMessage("OnClick");
+		Assert.InRange(Turn(cam, 0.5f), 1f, 10f);
+		shake.gameObject.SendMessage("OnClick");
 		Assert.InRange(Turn(cam, 1.1f), 1f, 10f);
 		Assert.Equal(Vector3.zero, cam.localEulerAngles);
 		Assert.Empty(Host.Log.FindAll(l => l.Contains("Exception")));
@@ -146,6 +152,7 @@ public class PathTests : PathLevelTest
 		WalkingController walk = null;
 		GameObject shown = null;
 		MoveCameraToPoints loop = null;
+		WalkingController carried = null;
 		Level(() =>
 		{
 			Action(Node(0), New<TriggerTapScreen>(), New<CommandMoveCamera>());
@@ -160,9 +167,11 @@ public class PathTests : PathLevelTest
 			mover.GameObjects = new[] { shown = Make("Shown") };
 			loop = Points(new Vector3(0, -10, 0), new Vector3(0, -20, 0));
 			loop.Loop = true;
+			carried = Add<WalkingController>("Carried", mover.Target.transform);
 		});
-		Step();
+		Step(3);
 		Assert.Equal(Vector3.zero, cam.localPosition);
+		Assert.Equal(Vector3.zero, carried.transform.localPosition);
 		Tap(Vector2.zero);
 		Run(1.5f);
 		Assert.True(cam.localPosition.y > 1);

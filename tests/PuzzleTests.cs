@@ -17,6 +17,7 @@ public class PuzzleTests : SceneTest
 			Add<SoundManager>("SoundManager");
 			jumble = Add<ClearWordJumble>("Jumble");
 			jumble.TheCamera = PixelCamera();
+			jumble.TheCamera.transform.position = new Vector3(0f, 0f, -50f);
 			jumble.Swiping = swiping;
 			jumble.MusicControl = Add<ClearWordJumbleMusic>("Music");
 			jumble.MusicControl.MusicPlayer = jumble.MusicControl.gameObject.AddComponent<AudioSource>();

@@ -8,6 +8,7 @@ public class TapFeedbackTests : SceneTest
 	{
 		Camera cam = null;
 		BoxCollider box = null;
+		TapScreenFeedback tap = null;
 		Launch(() =>
 		{
 			cam = PixelCamera();
@@ -18,7 +19,7 @@ public class TapFeedbackTests : SceneTest
 			var child = fb.gameObject.AddComponent<TapScreenFeedbackChild>();
 			child.ColourCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
 			child.ScaleCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-			var tap = cam.gameObject.AddComponent<TapScreenFeedback>();
+			tap = cam.gameObject.AddComponent<TapScreenFeedback>();
 			tap.ArraySize = 3; tap.BoxColliders = new[] { box }; tap.FeedBackObject = fb.gameObject;
 			tap.CanSwipe = true; tap.DelayBetweenEach = 0.3f;
 		});
@@ -39,5 +40,14 @@ public class TapFeedbackTests : SceneTest
 		Assert.Equal(-412f, fbs[0].transform.position.x);
 		Assert.Equal(0f, fbs[0].GetComponent<UITexture>().alpha);
 		Assert.Equal(5f, fbs[0].transform.localScale.x);
+		for (int i = 0; i < 20; i++)
+		{
+			Tap(new Vector2(100f, 100f));
+		}
+		Assert.DoesNotContain(fbs, f => f.SpinSpeed == 0);
+		Run(1.1f);
+		tap.BoxColliders = new BoxCollider[0];
+		Tap(ScreenOf(box));
+		Assert.Contains(fbs, f => f.GetComponent<UITexture>().alpha > 0.9f);
 	}
 }

@@ -23,7 +23,7 @@ public class EnableDisableDelay : MonoBehaviour {
 			Disabled = true;
 			foreach(GameObject GO in DisableObjects){
 				GO.SetActive (false);
-				enabled = false;
+				enabled = !Enabled;
 			}
 		}
 

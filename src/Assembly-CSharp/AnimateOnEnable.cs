@@ -5,8 +5,8 @@ public class AnimateOnEnable : MonoBehaviour {
 	public Animation Target;
 	public AnimationClip AniClip;
 
-	// Use this for initialization
-	void Start () {
+	// Plays the clip each time the object is enabled
+	void OnEnable () {
 		Target.Stop();
 		
 		Target.clip = AniClip;

@@ -81,7 +81,7 @@ public class ClearWordJumble : MonoBehaviour {
 							{
 								Vector3 LetterPos = TheCamera.WorldToScreenPoint(MyAlpha[A].MyPos);
 				
-								if ( Vector3.Distance(LetterPos, TouchPos) < TR )
+								if ( Vector2.Distance(LetterPos, TouchPos) < TR )
 								{	
 									MyAlpha[A].Tapped = true;
 									MusicControl.LetterSwiped();

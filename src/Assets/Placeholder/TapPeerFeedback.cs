@@ -58,7 +58,7 @@ public class TapPeerFeedback : MonoBehaviour {
 	public void SpawnFeedBack() {
 		FeedBacks [FBN].transform.localPosition = LocalPos;
 		FeedBacks [FBN].transform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(0, 360));
-		ChildCode[FBN].SpinSpeed = ChildCode[FBN].SpinSpeed * Mathf.Clamp(UnityEngine.Random.Range(-10, 10),-1,1);
+		ChildCode[FBN].SpinSpeed = ChildCode[FBN].SpinSpeed * Mathf.Sign(UnityEngine.Random.Range(-10, 10));
 		
 		ChildCode [FBN].BeenTapped ();
 		FBN += 1;

@@ -63,6 +63,8 @@ public class TapScreenFeedback : MonoBehaviour {
 
 					//Get where the user has tapped
 					Vector3 FingerPos = TappedPos(touch.position);
+					CanSpawnFeedBack=true;
+					InputPos = touch.position;
 
 					//For each collider call the user has set in the inspector to check for tap
 					for (int i=0; i < BoxColliders.Length; i++) {
@@ -73,7 +75,7 @@ public class TapScreenFeedback : MonoBehaviour {
 								//Get the position of the collider
 								Vector3 ColliderPos = MyCamera.WorldToScreenPoint(BoxColliders[i].gameObject.transform.position);
 								//Check if the tpped position is within the bounds of the collider
-								if(Vector3.Distance(ColliderPos,FingerPos)<TapRange(BoxColliders[i],BoxColliders[i].gameObject.transform.position)) { 
+								if(Vector2.Distance(ColliderPos,FingerPos)<TapRange(BoxColliders[i],BoxColliders[i].gameObject.transform.position)) { 
 									CanSpawnFeedBack=false;
 									break;
 								}
@@ -102,6 +104,8 @@ public class TapScreenFeedback : MonoBehaviour {
 		else if (Input.GetMouseButtonDown(0) || Input.GetMouseButton (0) && CanSwipe && Time.time - SwipeTime > DelayBetweenEach) {
 			//Get where the user has tapped
 			Vector3 MousePos = TappedPos(Input.mousePosition);
+			CanSpawnFeedBack=true;
+			InputPos = Input.mousePosition;
 
 			//For each collider call the user has set in the inspector to check for tap
 			for (int i=0; i < BoxColliders.Length; i++) {
@@ -112,7 +116,7 @@ public class TapScreenFeedback : MonoBehaviour {
 						//Get the position of the collider
 						Vector3 ColliderPos = MyCamera.WorldToScreenPoint(BoxColliders[i].gameObject.transform.position);
 						//Check if the tpped position is within the bounds of the collider
-						if(Vector3.Distance(ColliderPos,MousePos)<TapRange(BoxColliders[i],BoxColliders[i].gameObject.transform.position)) { 
+						if(Vector2.Distance(ColliderPos,MousePos)<TapRange(BoxColliders[i],BoxColliders[i].gameObject.transform.position)) { 
 							CanSpawnFeedBack=false;
 							break;
 						}
@@ -153,7 +157,7 @@ public class TapScreenFeedback : MonoBehaviour {
 	void SpawnFeedBack(Vector2 ScreenPos) {
 		FeedBacks [FBN].transform.position = MyCamera.ScreenToWorldPoint (new Vector3(ScreenPos.x, ScreenPos.y, ZDepth));
 		FeedBacks [FBN].transform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(0, 360));
-		ChildCode[FBN].SpinSpeed = ChildCode[FBN].SpinSpeed * Mathf.Clamp(UnityEngine.Random.Range(-10, 10),-1,1);
+		ChildCode[FBN].SpinSpeed = ChildCode[FBN].SpinSpeed * Mathf.Sign(UnityEngine.Random.Range(-10, 10));
 
 		ChildCode [FBN].BeenTapped ();
 		FBN += 1;

@@ -87,9 +87,9 @@ public class PathController : MonoBehaviour
             {
                 var prev = Bezier[i - 1];
 
-                controlPoints.Add(prev.NextTangent);
-                controlPoints.Add(el.PrevTangent);
-                controlPoints.Add(el.Position);
+                controlPoints.Add(tranform.TransformPoint(prev.NextTangent));
+                controlPoints.Add(tranform.TransformPoint(el.PrevTangent));
+                controlPoints.Add(tranform.TransformPoint(el.Position));
             }
         }
 

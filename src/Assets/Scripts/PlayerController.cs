@@ -82,7 +82,7 @@ public class PlayerController : MonoBehaviour
 
         if (currPosition01 == 1)
         {
-            currSprite = Mathf.Clamp(currSprite + 1, 0, path.Bezier.Count - 1);
+            currSprite = Mathf.Clamp(currSprite + 1, 0, path.CachedLengths.Count - 1);
             currPosition01 = 0;
 
             var nextEl = path.Bezier[currSprite];
@@ -191,12 +191,12 @@ public class PlayerController : MonoBehaviour
         {
             if (currPosition01 == 1)
             {
-                path.Bezier[currSprite].Layers.Foreach(el => el.ActivateLayer(false));
+                path.Bezier[currSprite].Layers.ForEach(el => el.ActivateLayer(false));
 
                 var nextEl = path.Bezier[currSprite + 1];
                 nextEl.Layers.ForEach(layer => layer.ActivateLayer(true));
 
-                if (nextEl.StopsCamera)
+                if (nextEl.StopsCamera || currSprite + 1 == path.CachedLengths.Count)
                 {
                     currSpeed = 0;
                     currAcceleration = 0;

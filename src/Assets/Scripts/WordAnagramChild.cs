@@ -42,8 +42,8 @@ public class WordAnagramChild : MonoBehaviour {
 		MyChildLocalPos = MyChild.transform.localPosition;
 		MyChild.transform.parent = transform.parent;
 	    MyBox = GetComponent<BoxCollider>();
-		MyBox.enabled = true;
 		if (MyBox != null) {
+			MyBox.enabled = true;
 			BoxPointEdge = new Vector3(MyBox.bounds.max.x, MyBox.bounds.max.y, transform.position.z);
 		}
 		Reset();

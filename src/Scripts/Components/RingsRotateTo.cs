@@ -76,7 +76,7 @@ public class RingsRotateTo : MonoBehaviour {
 				
 				Timer -= Time.deltaTime / 2.0f;
 				
-				if(ZAngle < AngleOld + 0.2f && ZAngle > AngleOld -0.2f)
+				if(Mathf.Abs(Mathf.DeltaAngle(ZAngle, RotateTo)) < 0.2f)
 				{
 					Finished = true;
 				}

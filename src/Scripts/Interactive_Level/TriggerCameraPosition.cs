@@ -30,7 +30,10 @@ public class TriggerCameraPosition : TriggerBase
 			activate = !AffectedArea.Contains(GameData.Instance.PlayerController.PlayerCamera.transform.localPosition);
 		}
         
-        TryActivate(activate);
+        if (activate != Activated)
+        {
+            TryActivate(activate);
+        }
     }
 
     public override void DrawGizmos(LayerController layer)

@@ -104,7 +104,7 @@ public class TapToPeer : MonoBehaviour
 			// Getting all settings
 			Sec.MoveFrom = Sec.TheTarget.transform.localPosition;
 			Sec.RotateToQ = Quaternion.Euler(Sec.RotateTo);
-			Sec.RotateFrom = Sec.TheTarget.transform.rotation;
+			Sec.RotateFrom = Sec.TheTarget.transform.localRotation;
 		}
 	}
 
@@ -121,7 +121,7 @@ public class TapToPeer : MonoBehaviour
 				{
 					var Touchscreen = TheCamera.WorldToScreenPoint(transform.position);
 					
-					if(Vector3.Distance(Touchscreen, Tap.position) < TapRange() && !IsComplete && !IsWorking)
+					if(Vector2.Distance(Touchscreen, Tap.position) < TapRange() && !IsComplete && !IsWorking)
 					{
 						// Has been tapped!
 						BeenTapped();

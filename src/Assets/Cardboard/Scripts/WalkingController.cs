@@ -36,8 +36,8 @@ public class WalkingController : MonoBehaviour
 		if(transform.position != OldPos)
 		{
 			// Sets movingspeed
-			MS = GameData.Instance.PlayerController.currSpeedTarget / 
-				(GameData.Instance.PlayerController.currSpeedTarget/1.1f);
+			MS = Mathf.InverseLerp(0, GameData.Instance.PlayerController.currSpeedTarget, 
+				GameData.Instance.PlayerController.currSpeed) * 1.1f;
 		}
 		// If we're not moving
 		else

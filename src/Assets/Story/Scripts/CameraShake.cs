@@ -12,6 +12,8 @@ public class CameraShake : MonoBehaviour
   private Vector3 xmatrix = Vector3.one,  ymatrix = Vector3.one,  zmatrix = Vector3.one;
   private float followSpeed = 10000;
   private Vector3 currOffset = Vector3.zero;
+  private Vector3 restAngles;
+  private bool shaken = false;
   
   // Use this for initialization
   void Start () 
@@ -26,6 +28,7 @@ public class CameraShake : MonoBehaviour
     zmatrix = new Vector3(0, 0, mult.z);
 
     StopAllCoroutines();
+    if (shaken) TargetObject.localEulerAngles = restAngles;
     
     StartCoroutine(ControllerCrt(duration));
     StartCoroutine(ShakeCrt(duration));
@@ -58,6 +61,8 @@ public class CameraShake : MonoBehaviour
     var tr = TargetObject;
     var pos = tr.localEulerAngles;
     var angles = pos;
+    restAngles = pos;
+    shaken = true;
     
     while(crtIsRunning)
     {
@@ -69,5 +74,6 @@ public class CameraShake : MonoBehaviour
     }
     
     tr.localEulerAngles = pos;
+    shaken = false;
   }
 }

@@ -17,6 +17,7 @@ public class TouchControl : MonoBehaviour
   // Update is called once per frame
   void Update () 
   {
+    deltaVector = Vector3.zero;
     if(!AllowPanning) return;
     if (Application.platform==RuntimePlatform.IPhonePlayer)
     {

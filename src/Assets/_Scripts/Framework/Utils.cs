@@ -20,12 +20,4 @@ public static class Utils
       action(array[i], i);
     }
   }
-
-  public static void Foreach<T>(this IEnumerable<T> list, Action<T> action)
-  {
-    foreach (T el in list)
-    {
-      action(el);
-    }
-  }
 }

@@ -120,7 +120,7 @@ public class PuzzleRotatingRings : MonoBehaviour
     foreach (var item in textures) 
     {
       var currRot = item.transform.localRotation.eulerAngles.z;
-      a &= Mathf.Abs(currRot - prevRot) <= AccuracyInDegrees;
+      a &= Mathf.Abs(Mathf.DeltaAngle(prevRot, currRot)) <= AccuracyInDegrees;
       if(!a) break;
       prevRot = currRot;
     }
