@@ -6,10 +6,10 @@ public class MagicanTeliIn : MonoBehaviour
 	public GameObject ParticlePrefab;
 	public int MaxParticle = 50;
 	UITexture[] Particles;
-	float[] PS;
-	Vector2 [] SP;
-	Vector2 [] EP;
-    float[] MS;
+	float[] SpinSpeeds;
+	Vector2 [] EdgePositions;
+	Vector2 [] InnerPositions;
+    float[] FullScales;
     // Spawn Extra area
 	public float ParticleJudder = 0;
 	public Vector2 ScaleRange = new Vector2(1,10);
@@ -20,27 +20,27 @@ public class MagicanTeliIn : MonoBehaviour
     {
 		ParticlePrefab.SetActive (true);
 		Particles = new UITexture[MaxParticle];
-		PS = new float[MaxParticle];
-		SP = new Vector2[MaxParticle];
-		EP = new Vector2[MaxParticle];
-		MS = new float[MaxParticle];
+		SpinSpeeds = new float[MaxParticle];
+		EdgePositions = new Vector2[MaxParticle];
+		InnerPositions = new Vector2[MaxParticle];
+		FullScales = new float[MaxParticle];
 		float RootD = Vector2.Distance(transform.localPosition,ParticlePrefab.transform.localPosition);
 		for (int i = 0; i < Particles.Length; i++) 
         {
 			float angleDegrees = Random.Range(0f,360f);
-			SP[i] = OnCircleEdge(angleDegrees,RootD + Random.Range(0,ParticleJudder));
-			EP[i] = (Random.insideUnitCircle * RootD) / 2;
-			MS[i] = Random.Range(ScaleRange.x * 1,ScaleRange.y * 1);
-			PS[i] = Random.Range(-7f,7f);
+			EdgePositions[i] = OnCircleEdge(angleDegrees,RootD + Random.Range(0,ParticleJudder));
+			InnerPositions[i] = (Random.insideUnitCircle * RootD) / 2;
+			FullScales[i] = Random.Range(ScaleRange.x * 1,ScaleRange.y * 1);
+			SpinSpeeds[i] = Random.Range(-7f,7f);
 			GameObject G  = Instantiate(ParticlePrefab,transform.position,transform.rotation) as GameObject;
             Particles[i] = G.GetComponent<UITexture>();
             Particles[i].gameObject.transform.parent = transform;
-			Particles[i].gameObject.transform.localPosition = SP[i];
+			Particles[i].gameObject.transform.localPosition = EdgePositions[i];
 			float RandomRot = Random.Range(0f,360f);
 			Particles[i].gameObject.transform.localEulerAngles = new Vector3(0,0,RandomRot);
 			Particles[i].gameObject.transform.localScale = Vector3.zero;
-			RandomRot = Random.Range(0,1f);
-            Particles[i].color = Color.Lerp(ColourMin,ColourMax,RandomRot);
+			float ColourBlend = Random.Range(0,1f);
+            Particles[i].color = Color.Lerp(ColourMin,ColourMax,ColourBlend);
         }
 		Destroy (ParticlePrefab);
     }
@@ -54,9 +54,9 @@ public class MagicanTeliIn : MonoBehaviour
 			Speed += Time.deltaTime;
             for (int i = 0; i < Particles.Length; i++)
             {
-				Particles[i].gameObject.transform.localPosition = Vector2.Lerp(SP[i], EP[i], Pos);
-				Particles[i].gameObject.transform.localScale = Vector3.Lerp(new Vector3(0,0,0),new Vector3(MS[i],MS[i],MS[i]), Pos);
-				Particles[i].gameObject.transform.localEulerAngles += new Vector3(0,0,PS[i] * Time.smoothDeltaTime * 50);
+				Particles[i].gameObject.transform.localPosition = Vector2.Lerp(EdgePositions[i], InnerPositions[i], Pos);
+				Particles[i].gameObject.transform.localScale = Vector3.Lerp(new Vector3(0,0,0),new Vector3(FullScales[i],FullScales[i],FullScales[i]), Pos);
+				Particles[i].gameObject.transform.localEulerAngles += new Vector3(0,0,SpinSpeeds[i] * Time.smoothDeltaTime * 50);
 			}
 		} else {
 			Destroy(gameObject);

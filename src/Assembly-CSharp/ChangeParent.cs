@@ -3,7 +3,7 @@ using UnityEngine;
 public class ChangeParent : MonoBehaviour {
 	
 	public Transform[] Parents;
-	private int TheParent = 0;
+	private int ParentIndex = 0;
 
 	// Use this for initialization
 	void Start () {
@@ -12,12 +12,12 @@ public class ChangeParent : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.parent = Parents[TheParent];
+		transform.parent = Parents[ParentIndex];
 		
-		TheParent ++;
+		ParentIndex ++;
 		
-		if ( TheParent > Parents.Length - 1 )
-			TheParent = 0;
+		if ( ParentIndex > Parents.Length - 1 )
+			ParentIndex = 0;
 		
 		enabled = false;
 	}

@@ -9,13 +9,13 @@ public class ClearWordJumbleMusic : MonoBehaviour {
 	public float MinVolume = .1f;
 	private bool FadeIn = false;
 	private float StartTime;
-	private float V;
+	private float Volume;
 	
 	[Space(10)]
 	public SFX SoundPerLetter;
 	public float DelayBetweenNotes;
 	private SoundManager TheSoundGuy;
-	private float NoteDelay;
+	private float LastNoteTime;
 
 	private void Update()
 	{
@@ -25,7 +25,7 @@ public class ClearWordJumbleMusic : MonoBehaviour {
 			{
 				if ( ( Time.time - StartTime ) < LingerTime )
 				{
-					V += FadingSpeed * Time.deltaTime;
+					Volume += FadingSpeed * Time.deltaTime;
 				}		
 				else
 				{
@@ -34,36 +34,36 @@ public class ClearWordJumbleMusic : MonoBehaviour {
 			}
 			else
 			{
-				if ( V > 0 )
+				if ( Volume > 0 )
 				{
-					V -= FadingSpeed * Time.deltaTime;
+					Volume -= FadingSpeed * Time.deltaTime;
 				}	
 			}
 			
-			if ( V < MinVolume )
+			if ( Volume < MinVolume )
 			{
-				V = MinVolume;
+				Volume = MinVolume;
 			}
 			
 			
 			
-			MusicPlayer.volume = V;
+			MusicPlayer.volume = Volume;
 		}
 	
 	}
 
 	public void LetterSwiped ()
 	{
-		V += VolumePerSwipe;
+		Volume += VolumePerSwipe;
 		FadeIn = true;
 		StartTime = Time.time;
 		
-		if ( V > 1 )
+		if ( Volume > 1 )
 		{
-			V = 1;
+			Volume = 1;
 		}
 		
-		if ( Time.time-NoteDelay > DelayBetweenNotes )
+		if ( Time.time-LastNoteTime > DelayBetweenNotes )
 		{
 			if ( TheSoundGuy == null )
 			{
@@ -75,7 +75,7 @@ public class ClearWordJumbleMusic : MonoBehaviour {
 				TheSoundGuy.PlaySound(SoundPerLetter);
 			}
 			
-			NoteDelay = Time.time;
+			LastNoteTime = Time.time;
 		}
 		
 	}

@@ -8,7 +8,7 @@ public class ColourBaseTool : MonoBehaviour {
 	
 	public float StartZ;
 	public float EndZ;
-	private float RangezZ;
+	private float RangeZ;
 	public bool UpdateColours;
 	
 	// Use this for initialization
@@ -35,7 +35,7 @@ public class ColourBaseTool : MonoBehaviour {
 	{
 		AllTextures = GetComponentsInChildren<UITexture>();
 		
-		RangezZ = EndZ - StartZ;
+		RangeZ = EndZ - StartZ;
 		
 		for ( int A = 0; A < AllTextures.Length; A ++ )
 		{
@@ -47,7 +47,7 @@ public class ColourBaseTool : MonoBehaviour {
 					{
 						float Dis = AllTextures[A].gameObject.transform.position.z - StartZ;
 						
-						float LerpTo = Dis / RangezZ;
+						float LerpTo = Dis / RangeZ;
 						
 						LerpTo = Mathf.Round( LerpTo * 100000 ) / 100000;
 						

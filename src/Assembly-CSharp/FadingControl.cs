@@ -20,14 +20,14 @@ public class FadingControl : MonoBehaviour {
 	private float Timer;
 	private float StartAlpha;
 	public bool ConstantLoop;
-	private Color StCo;
+	private Color StartColour;
 
 	// Use this for initialization
 	void Start () 
 	{
 		MyTexture = GetComponent<UITexture>();
 		Alpha = MyTexture.color.a;
-		StCo = MyTexture.color;
+		StartColour = MyTexture.color;
 		
 		Setup();
 	}
@@ -52,7 +52,7 @@ public class FadingControl : MonoBehaviour {
 			
 			Alpha = Mathf.Lerp(FadeTo, ReturnTo, Timer);
 			
-			MyTexture.color = new Color(StCo.r, StCo.g, StCo.b, Alpha);
+			MyTexture.color = new Color(StartColour.r, StartColour.g, StartColour.b, Alpha);
 			
 		}
 		else
@@ -66,7 +66,7 @@ public class FadingControl : MonoBehaviour {
 						
 						Alpha = Mathf.Lerp(StartAlpha, FadeTo, Timer);
 						
-						MyTexture.color = new Color(StCo.r, StCo.g, StCo.b, Alpha);
+						MyTexture.color = new Color(StartColour.r, StartColour.g, StartColour.b, Alpha);
 						
 						Timer += FadeSpeed / 10 * Time.deltaTime;
 						
@@ -101,7 +101,7 @@ public class FadingControl : MonoBehaviour {
 							
 							Alpha = Mathf.Lerp(FadeTo, ReturnTo, Timer);
 						
-							MyTexture.color = new Color(StCo.r, StCo.g, StCo.b, Alpha);
+							MyTexture.color = new Color(StartColour.r, StartColour.g, StartColour.b, Alpha);
 						
 							Timer += ReturnSpeed / 10 * Time.deltaTime;
 						

@@ -34,14 +34,14 @@ public class ItemLineMatch : MonoBehaviour
 			{
 				if(Objects[i] != Objects[0])
 				{
-					ItemLineMatch oConBef = Objects[i-1].GetComponent<ItemLineMatch>();
-					ItemLineMatch oConNow = Objects[i].GetComponent<ItemLineMatch>();
+					ItemLineMatch previousMatch = Objects[i-1].GetComponent<ItemLineMatch>();
+					ItemLineMatch currentMatch = Objects[i].GetComponent<ItemLineMatch>();
 
 					float dis = Vector2.Distance(Objects[i-1].transform.localPosition, Objects[i].transform.localPosition);
 					
-					if(Objects[i].transform.localPosition.x>Objects[i-1].transform.localPosition.x && dis<Distance && oConBef.IsRight == true)
+					if(Objects[i].transform.localPosition.x>Objects[i-1].transform.localPosition.x && dis<Distance && previousMatch.IsRight == true)
 					{
-						oConNow.IsRight = true;
+						currentMatch.IsRight = true;
 
 						if(Snap)
 						{

@@ -130,21 +130,21 @@ public class SoundsToPlay : MonoBehaviour {
 	{
 		yield return new WaitForSeconds (.5f);
 		
-		int A = 0;
-		UITexture[] TempAllPins = GetComponentsInChildren<UITexture>();
+		int PinCount = 0;
+		UITexture[] ChildTextures = GetComponentsInChildren<UITexture>();
 		int I = 0;
-		while ( I < TempAllPins.Length )
+		while ( I < ChildTextures.Length )
 		{
-			if ( TempAllPins[I].mainTexture == TextureToMatch )
+			if ( ChildTextures[I].mainTexture == TextureToMatch )
 			{	
-				AllPins[A] = TempAllPins[I].gameObject.GetComponent<PinChange>();
-				AllPins[A].MySounds = this;
+				AllPins[PinCount] = ChildTextures[I].gameObject.GetComponent<PinChange>();
+				AllPins[PinCount].MySounds = this;
 				
-				A++;	
+				PinCount++;	
 			}
 		
 			I++;
 		}
-		Array.Resize(ref AllPins, A);
+		Array.Resize(ref AllPins, PinCount);
 	}
 }

@@ -33,13 +33,13 @@ public class StopWatch : MonoBehaviour {
 
 	void OnGUI()
 	{
-		GUIStyle OtherStyle = GUI.skin.GetStyle("Label");
+		GUIStyle LabelStyle = GUI.skin.GetStyle("Label");
 		
-		OtherStyle.alignment = TextAnchor.UpperLeft;
+		LabelStyle.alignment = TextAnchor.UpperLeft;
 		
-		OtherStyle.fontSize = Mathf.RoundToInt( Vector2.Distance(new Vector2(0,0),new Vector2(Screen.width, Screen.height)) / 50 );
+		LabelStyle.fontSize = Mathf.RoundToInt( Vector2.Distance(new Vector2(0,0),new Vector2(Screen.width, Screen.height)) / 50 );
 		
-		GUI.Label(new Rect(Screen.width / 2 - 30,10, 200, 50),"<color=red>"+CurrectTime+"</color>", OtherStyle);
+		GUI.Label(new Rect(Screen.width / 2 - 30,10, 200, 50),"<color=red>"+CurrectTime+"</color>", LabelStyle);
 		
 	}
 

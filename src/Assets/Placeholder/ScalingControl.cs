@@ -23,7 +23,7 @@ public class ScalingControl : MonoBehaviour {
 	public int loopCount;
 	int CurrecntLoop;
 
-	int FadeNo;
+	int ScaleNo;
 	float StartTime;
 	Vector2 StartScale;
 
@@ -32,7 +32,7 @@ public class ScalingControl : MonoBehaviour {
 	
 	bool BeenReset;
 	void Start() {
-		if (FadeNo >= NextScale.Length) {
+		if (ScaleNo >= NextScale.Length) {
 			enabled=false;
 		}
 		SetUp ();
@@ -61,49 +61,49 @@ public class ScalingControl : MonoBehaviour {
 		}
 		//Transition
 		else {
-			float FracTime = (Time.time - StartTime) / (10.001f-NextScale [FadeNo].Speed);
+			float FracTime = (Time.time - StartTime) / (10.001f-NextScale [ScaleNo].Speed);
 			//Check if currently at end of transition
 			if (FracTime < 1) {
 				//Fade the transition in a smoothed way
-				if (NextScale [FadeNo].Smoothing == true) {
-					transform.localScale = new Vector2 (Mathf.SmoothStep (StartScale.x, NextScale [FadeNo].ScaleTo.x, FracTime), Mathf.SmoothStep (StartScale.y, NextScale [FadeNo].ScaleTo.y, FracTime));
+				if (NextScale [ScaleNo].Smoothing == true) {
+					transform.localScale = new Vector2 (Mathf.SmoothStep (StartScale.x, NextScale [ScaleNo].ScaleTo.x, FracTime), Mathf.SmoothStep (StartScale.y, NextScale [ScaleNo].ScaleTo.y, FracTime));
 				}
 				//Fade the transition in normal way
-				else if (NextScale [FadeNo].Smoothing == false) {
-					transform.localScale = new Vector2 (Mathf.Lerp (StartScale.x, NextScale [FadeNo].ScaleTo.x, FracTime), Mathf.Lerp (StartScale.y, NextScale [FadeNo].ScaleTo.y, FracTime));
+				else if (NextScale [ScaleNo].Smoothing == false) {
+					transform.localScale = new Vector2 (Mathf.Lerp (StartScale.x, NextScale [ScaleNo].ScaleTo.x, FracTime), Mathf.Lerp (StartScale.y, NextScale [ScaleNo].ScaleTo.y, FracTime));
 				}
 			}
 			//If now at end of transition
 			else if (FracTime >= 1) {
 				//Set Transition value to it's end point
-				transform.localScale = NextScale[FadeNo].ScaleTo;
+				transform.localScale = NextScale[ScaleNo].ScaleTo;
 
 				//Check if animation should wait till trigger in inspector raised
-				if(NextScale[FadeNo].WaitForEnable) {
+				if(NextScale[ScaleNo].WaitForEnable) {
 					BeenReset = true;
 					enabled=false;
 				}
 
 				//Check if delay between next transition start
-				if(NextScale[FadeNo].Delay > 0) {
-					ToDelay = NextScale[FadeNo].Delay;
+				if(NextScale[ScaleNo].Delay > 0) {
+					ToDelay = NextScale[ScaleNo].Delay;
 					CanScale = false;
 				}
 				
 				
-				FadeNo+=1;
+				ScaleNo+=1;
 				//Check if at end of transition sequence
-				if(FadeNo >= NextScale.Length) {
+				if(ScaleNo >= NextScale.Length) {
 					//If the Sequence should loop again
 					if(CurrecntLoop < loopCount) {
-						FadeNo =0;
+						ScaleNo =0;
 						CurrecntLoop+=1;
 						SetUp();
 					}
 					
 					//If all loops of the Sequence are done
 					else if(CurrecntLoop >= loopCount) {
-						FadeNo =0;
+						ScaleNo =0;
 						CurrecntLoop = 0;
 						BeenReset=true;
 						enabled=false;

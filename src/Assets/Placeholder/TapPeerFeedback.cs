@@ -6,7 +6,7 @@ using UnityEngine;
 public class TapPeerFeedback : MonoBehaviour {
 	GameObject[] FeedBacks;
 	TapScreenFeedbackChild[] ChildCode;
-	int FBN;
+	int NextFeedback;
 	
 	Vector3 LocalPos;
 	
@@ -22,7 +22,7 @@ public class TapPeerFeedback : MonoBehaviour {
 	void Start (){ 
 		FeedBacks = null;
 		ChildCode = null;
-		FBN=0;
+		NextFeedback=0;
 		
 		LocalPos = FeedBackObject.transform.localPosition;
 		
@@ -56,14 +56,14 @@ public class TapPeerFeedback : MonoBehaviour {
 	
 	
 	public void SpawnFeedBack() {
-		FeedBacks [FBN].transform.localPosition = LocalPos;
-		FeedBacks [FBN].transform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(0, 360));
-		ChildCode[FBN].SpinSpeed = ChildCode[FBN].SpinSpeed * Mathf.Sign(UnityEngine.Random.Range(-10, 10));
+		FeedBacks [NextFeedback].transform.localPosition = LocalPos;
+		FeedBacks [NextFeedback].transform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(0, 360));
+		ChildCode[NextFeedback].SpinSpeed = ChildCode[NextFeedback].SpinSpeed * Mathf.Sign(UnityEngine.Random.Range(-10, 10));
 		
-		ChildCode [FBN].BeenTapped ();
-		FBN += 1;
-		if (FBN >= FeedBacks.Length) {
-			FBN=0;
+		ChildCode [NextFeedback].BeenTapped ();
+		NextFeedback += 1;
+		if (NextFeedback >= FeedBacks.Length) {
+			NextFeedback=0;
 		}
 	}
 }

@@ -60,7 +60,7 @@ public class TapScreenFeedbackChild : MonoBehaviour {
 		if(Time.time - StartTime > 1) {
 			if(MySprite!=null || MyUI!=null) {
 				float FracTime = ColourCurve.Evaluate(Timer);
-				float TimeScale = ScaleCurve.Evaluate(Timer);
+				float FracScale = ScaleCurve.Evaluate(Timer);
 
 				if (MySprite!=null) {
 					MySprite.color = new Color(MySprite.color.r, MySprite.color.g, MySprite.color.b, Mathf.Lerp(FadeFrom, 0, FracTime));
@@ -70,7 +70,7 @@ public class TapScreenFeedbackChild : MonoBehaviour {
 				}
 
 				
-				transform.localScale = new Vector3(FloatLerp(ScaleFrom, ScaleTo, TimeScale), FloatLerp(ScaleFrom, ScaleTo, TimeScale), 1);
+				transform.localScale = new Vector3(FloatLerp(ScaleFrom, ScaleTo, FracScale), FloatLerp(ScaleFrom, ScaleTo, FracScale), 1);
 				transform.localEulerAngles+=new Vector3(0, 0, SpinSpeed);
 				Timer = Timer + Time.deltaTime / Duration;
 

@@ -22,21 +22,21 @@ public class LoadLevelFromSave : MonoBehaviour {
 	void Update () {
 		/*Loop through the level from the end this is needed as the player can jump back and forth in levels
 		need to find the guaranteed level the player has been to */
-		bool NoOpenLevels = false;
+		bool FoundLevel = false;
 		if(SavingScenes.Saver.LevelsCompleted != null) {
 			if(SavingScenes.Saver.LevelsCompleted[LevelNumber]) {
 				for(int i = SavingScenes.Saver.LevelsCompleted.Length - 1; i > 0; i--) {
 			 		if(SavingScenes.Saver.LevelsCompleted[i] && i < 75) {
 						LevelToLoad = i;
-						if(LevelToLoad >= StatueRoomsRange.x && LevelToLoad <= StatueRoomsRange.y && !NoOpenLevels) {
+						if(LevelToLoad >= StatueRoomsRange.x && LevelToLoad <= StatueRoomsRange.y && !FoundLevel) {
 							//dont allow the player to load a level that is one of the statue rooms
 							LevelToLoad = SavingScenes.Saver.LastLevelOpen;
 						} 
-						NoOpenLevels = true;
+						FoundLevel = true;
 			 			break;
 			 		}
 			 	}
-				if(NoOpenLevels) {
+				if(FoundLevel) {
 					SceneLoader.LoadLevel(null, null, LevelToLoad);
 					enabled = false;
 				} else {

@@ -3,7 +3,7 @@ using UnityEngine;
 public class MultiFading : MonoBehaviour {
 
 	UITextureSliced MyTexture;
-	UITexture MyTexture2;
+	UITexture MyUITexture;
 	UI2DSprite MyUISprite;
 	SpriteRenderer MySprite;
 
@@ -35,7 +35,7 @@ public class MultiFading : MonoBehaviour {
 	void Start () 
 	{
 		MyTexture = GetComponent<UITextureSliced>();
-		MyTexture2 = GetComponent<UITexture>();
+		MyUITexture = GetComponent<UITexture>();
 		MyUISprite = GetComponent<UI2DSprite>();
 		MySprite = GetComponent <SpriteRenderer>();
 		if(FadeInt >= Fades.Length)
@@ -58,7 +58,7 @@ public class MultiFading : MonoBehaviour {
 		else if(MySprite != null)
 		{	StartColor = MySprite.color;	}
 		else
-		{	StartColor = MyTexture2.color;	}
+		{	StartColor = MyUITexture.color;	}
 	}
 
 	void Update ()
@@ -96,8 +96,8 @@ public class MultiFading : MonoBehaviour {
 				else if(MyUISprite != null)
 				{	MyUISprite.color = new Color(StartColor.r, StartColor.g, StartColor.b ,Mathf.Lerp(StartColor.a, Fades[FadeInt].FadeTo, Timer));	}
 
-				else if(MyTexture2 != null)
-				{	MyTexture2.color = new Color(StartColor.r, StartColor.g, StartColor.b ,Mathf.Lerp(StartColor.a, Fades[FadeInt].FadeTo, Timer));	}
+				else if(MyUITexture != null)
+				{	MyUITexture.color = new Color(StartColor.r, StartColor.g, StartColor.b ,Mathf.Lerp(StartColor.a, Fades[FadeInt].FadeTo, Timer));	}
 				else
 				{	MySprite.color = new Color(StartColor.r, StartColor.g, StartColor.b ,Mathf.Lerp(StartColor.a, Fades[FadeInt].FadeTo, Timer));	}
 			}
@@ -110,8 +110,8 @@ public class MultiFading : MonoBehaviour {
 				else if(MyUISprite != null)
 				{	MyUISprite.color = new Color(StartColor.r, StartColor.g, StartColor.b , Fades[FadeInt].FadeTo);	}
 
-				else if(MyTexture2 != null)
-				{	MyTexture2.color = new Color(StartColor.r, StartColor.g, StartColor.b , Fades[FadeInt].FadeTo);	}
+				else if(MyUITexture != null)
+				{	MyUITexture.color = new Color(StartColor.r, StartColor.g, StartColor.b , Fades[FadeInt].FadeTo);	}
 				else
 				{	MySprite.color = new Color(StartColor.r, StartColor.g, StartColor.b , Fades[FadeInt].FadeTo);	}
 

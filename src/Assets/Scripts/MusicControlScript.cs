@@ -13,7 +13,7 @@ public class MusicControlScript : MonoBehaviour {
 
 	public float FadingSpeed = 1f;
 	bool FadeInEndLoop;
-	float MusicLength;
+	float TimeUntilEndLoop;
 
 	bool FadeOutNow;
 
@@ -24,7 +24,7 @@ public class MusicControlScript : MonoBehaviour {
 		if(DontDestory)
 			DontDestroyOnLoad(gameObject);
 
-		MusicLength = Mathf.Clamp(MainMusic.clip.length - CutOff, 1, Mathf.Infinity);
+		TimeUntilEndLoop = Mathf.Clamp(MainMusic.clip.length - CutOff, 1, Mathf.Infinity);
 		MainVolume = MainMusic.volume;
 
 		EndLoop.Stop ();
@@ -38,12 +38,12 @@ public class MusicControlScript : MonoBehaviour {
 		{
 			if(!FadeInEndLoop)
 			{
-				if(MusicLength <= 0)
+				if(TimeUntilEndLoop <= 0)
 				{
 					FadeInEndLoop = true;
 				}
 				else
-				{MusicLength -= Time.deltaTime;}
+				{TimeUntilEndLoop -= Time.deltaTime;}
 			}
 
 			else if (FadeInEndLoop && LoopVolume < 1)

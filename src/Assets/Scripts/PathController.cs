@@ -41,13 +41,13 @@ public class PathController : MonoBehaviour
         length = Mathf.Clamp(length, 0, CachedTotalLength);
 
         float total = 0;
-        float prevTotal = 0;
+        float curveLength = 0;
         int index = 0;
 
         for (index = 0; index < cachedLengths.Count; index++)
         {
-            prevTotal = cachedLengths[index];
-            total += prevTotal;
+            curveLength = cachedLengths[index];
+            total += curveLength;
 
             if (length <= total)
             {
@@ -55,7 +55,7 @@ public class PathController : MonoBehaviour
             }
         }
 
-        var t = (length - (total - prevTotal)) / prevTotal;
+        var t = (length - (total - curveLength)) / curveLength;
 
         return CachedBezier.CalculateBezierPoint(index, t);
     }

@@ -128,17 +128,17 @@ public class WordAnagramChild : MonoBehaviour {
 	}
 	
 	public void Completed () {
-		TweenAlpha MyAlpha = gameObject.GetComponent<TweenAlpha>();
-		if (MyAlpha == null) {
-			MyAlpha = gameObject.AddComponent<TweenAlpha>();
+		TweenAlpha OwnAlpha = gameObject.GetComponent<TweenAlpha>();
+		if (OwnAlpha == null) {
+			OwnAlpha = gameObject.AddComponent<TweenAlpha>();
 		}
-		MyAlpha.duration = 1.0f;
-		MyAlpha.delay = 0.5f;
-		MyAlpha.SetStartToCurrentValue();
-		MyAlpha.to = 0;
-		MyAlpha.PlayForward();
-		MyAlpha.ResetToBeginning();
-		MyAlpha.PlayForward();
+		OwnAlpha.duration = 1.0f;
+		OwnAlpha.delay = 0.5f;
+		OwnAlpha.SetStartToCurrentValue();
+		OwnAlpha.to = 0;
+		OwnAlpha.PlayForward();
+		OwnAlpha.ResetToBeginning();
+		OwnAlpha.PlayForward();
 		
 		TweenRotation MyRotate = gameObject.AddComponent<TweenRotation>();
 		MyRotate.duration = 1.5f;

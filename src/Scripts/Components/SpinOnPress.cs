@@ -8,8 +8,8 @@ public class SpinOnPress : MonoBehaviour {
 	float Timer;
 	
 	
-	TweenAlpha MyAlpha;
-	TweenAlpha MyAlpha2;
+	TweenAlpha AlphaDownFade;
+	TweenAlpha ToSpinFade;
 	
 	// Use this for initialization
 	void Start () {
@@ -31,23 +31,23 @@ public class SpinOnPress : MonoBehaviour {
 		Timer = 1.0f;
 		
 		
-		if(MyAlpha != null)
+		if(AlphaDownFade != null)
 		{
-			Destroy(MyAlpha);
+			Destroy(AlphaDownFade);
 		}
-		MyAlpha = AlphaDown.AddComponent<TweenAlpha>();
-		MyAlpha.duration = 0.4f;
-		MyAlpha.from = 0.8f;
-		MyAlpha.to = 0.0f;
+		AlphaDownFade = AlphaDown.AddComponent<TweenAlpha>();
+		AlphaDownFade.duration = 0.4f;
+		AlphaDownFade.from = 0.8f;
+		AlphaDownFade.to = 0.0f;
 		
-		if(MyAlpha2 != null)
+		if(ToSpinFade != null)
 		{
-			Destroy(MyAlpha2);
+			Destroy(ToSpinFade);
 		}
-		MyAlpha2 = ToSpin.AddComponent<TweenAlpha>();
-		MyAlpha2.duration = 1.0f;
-		MyAlpha2.from = 1.0f;
-		MyAlpha2.to = 0.0f;
+		ToSpinFade = ToSpin.AddComponent<TweenAlpha>();
+		ToSpinFade.duration = 1.0f;
+		ToSpinFade.from = 1.0f;
+		ToSpinFade.to = 0.0f;
 	}
 	
 	

@@ -115,18 +115,18 @@ public class MELMELINAction : ScriptableObject
             return;
         }
 
-		bool allActivated = false;
+		bool conditionMet = false;
 		
 		if (ActionType == MELMELINType.And)
 		{
-			allActivated = Triggers.TrueForAll(el => el.Activated);
+			conditionMet = Triggers.TrueForAll(el => el.Activated);
 		}
 		else
 		{
-			allActivated = Triggers.Find(el => el.Activated) != null;
+			conditionMet = Triggers.Find(el => el.Activated) != null;
 		}
 		
-		if (allActivated)
+		if (conditionMet)
 		{
 			Commands.ForEach(el => el.RunCommand(layer));
 			WasTriggered = true;

@@ -7,8 +7,8 @@ public class WaterFallScript : MonoBehaviour
 	public Transform[] Waves;
 	Vector3[] WavesStart;
 	
-	int[] LG;
-	int[] NG;
+	int[] FromIndex;
+	int[] ToIndex;
 	
 	public float Speed = 1;
 	public float StreachPower = 10;
@@ -22,19 +22,19 @@ public class WaterFallScript : MonoBehaviour
 	{
 		WavesStart = new Vector3[Waves.Length];
 		
-		LG = new int[Waves.Length];
-		NG = new int[Waves.Length];
+		FromIndex = new int[Waves.Length];
+		ToIndex = new int[Waves.Length];
 		
 		for (int i = 0; i < Waves.Length; i ++)
 		{
 			WavesStart[i] = Waves[i].localPosition;
 			
-			int newSurface = i + 1;
-			if (newSurface > Waves.Length - 1)
-				newSurface = 0;
+			int nextWave = i + 1;
+			if (nextWave > Waves.Length - 1)
+				nextWave = 0;
 			
-			LG[i] = i;
-			NG[i] = newSurface;
+			FromIndex[i] = i;
+			ToIndex[i] = nextWave;
 			
 			
 		}
@@ -49,29 +49,29 @@ public class WaterFallScript : MonoBehaviour
 		for (int i = 0; i < Waves.Length; i ++)
 		{
 			
-			int newSurface = i + 1;
-			if (newSurface > Waves.Length - 1)
-				newSurface = 0;
+			int nextWave = i + 1;
+			if (nextWave > Waves.Length - 1)
+				nextWave = 0;
 			
 			
-			Waves[i].localPosition = Vector3.Lerp(WavesStart[ LG[i] ], WavesStart[ NG[i] ], Timer);
-			Waves[i].LookAt(Waves[newSurface]);
+			Waves[i].localPosition = Vector3.Lerp(WavesStart[ FromIndex[i] ], WavesStart[ ToIndex[i] ], Timer);
+			Waves[i].LookAt(Waves[nextWave]);
 			Waves[i].eulerAngles += new Vector3(RotateAdjust, 0, 0);
 				
-			Waves[i].localScale = new Vector3(Waves[i].localScale.x, Vector3.Distance(Waves[i].localPosition, Waves[newSurface].localPosition) / StreachPower, Waves[i].localScale.z);
+			Waves[i].localScale = new Vector3(Waves[i].localScale.x, Vector3.Distance(Waves[i].localPosition, Waves[nextWave].localPosition) / StreachPower, Waves[i].localScale.z);
 		
 			if (Timer >= 1)
 			{
-				LG[i] = NG[i];
-				NG[i] ++;
-				if (NG[i] > Waves.Length - 1)
-					NG[i] = 0;
-                if (NG[i] >= 0 && NG[i] < HideAfter)
+				FromIndex[i] = ToIndex[i];
+				ToIndex[i] ++;
+				if (ToIndex[i] > Waves.Length - 1)
+					ToIndex[i] = 0;
+                if (ToIndex[i] >= 0 && ToIndex[i] < HideAfter)
                 {
                     if (Waves[i].gameObject.activeSelf == false)
                         Waves[i].gameObject.SetActive(true);
                 }
-                else if (NG[i] > HideAfter)
+                else if (ToIndex[i] > HideAfter)
                 {
                     if (Waves[i].gameObject.activeSelf == true)
                         Waves[i].gameObject.SetActive(false);

@@ -59,21 +59,21 @@ public class CameraShake : MonoBehaviour
     yield return 0;
     
     var tr = TargetObject;
-    var pos = tr.localEulerAngles;
-    var angles = pos;
-    restAngles = pos;
+    var startAngles = tr.localEulerAngles;
+    var angles = startAngles;
+    restAngles = startAngles;
     shaken = true;
     
     while(crtIsRunning)
     {
-      var target = pos + new Vector3(Vector3.Dot(xmatrix, currOffset), Vector3.Dot(ymatrix, currOffset), Vector3.Dot(zmatrix, currOffset));
+      var target = startAngles + new Vector3(Vector3.Dot(xmatrix, currOffset), Vector3.Dot(ymatrix, currOffset), Vector3.Dot(zmatrix, currOffset));
       angles = forceSet ? target : Vector3.MoveTowards(angles, target, Time.deltaTime * followSpeed);
       tr.localEulerAngles = angles;
 
       yield return 0;
     }
     
-    tr.localEulerAngles = pos;
+    tr.localEulerAngles = startAngles;
     shaken = false;
   }
 }

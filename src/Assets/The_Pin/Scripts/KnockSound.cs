@@ -5,12 +5,12 @@ public class KnockSound : MonoBehaviour
     [HideInInspector]
 	public AudioSource MySound; // Loads audio source
 	private bool SoundPlay;
-	private float AccDee;
+	private float AccuracyInDegrees;
 
 	void Start ()
 	{
 		MySound = GameObject.Find("KnockSound").GetComponent<AudioSource>();
-		AccDee = GameObject.Find("Puzzle").GetComponent<PuzzleRotatingRings>().AccuracyInDegrees;
+		AccuracyInDegrees = GameObject.Find("Puzzle").GetComponent<PuzzleRotatingRings>().AccuracyInDegrees;
 	}
 	
 	// Update is called once per frame
@@ -19,7 +19,7 @@ public class KnockSound : MonoBehaviour
 		// If the next knock triggers is good!
 		if(Input.GetMouseButtonUp(0) && name != "Ring00")
 		{
-			if(transform.localEulerAngles.z > 180 - AccDee && transform.localEulerAngles.z < 180 + AccDee)
+			if(transform.localEulerAngles.z > 180 - AccuracyInDegrees && transform.localEulerAngles.z < 180 + AccuracyInDegrees)
 			{
 				if(!SoundPlay)
 				{

@@ -9,7 +9,7 @@ namespace Json
   {
     StringReader reader;
     char[] stringTerminators = new char[] { '\"' };
-    char[] munericOrValueTerminators = new char[] { ',', ']', '}' };
+    char[] numericOrValueTerminators = new char[] { ',', ']', '}' };
     
     public JsonReader(string json)
     {
@@ -123,14 +123,14 @@ namespace Json
 
     string ReadDecimal(char firstCharacter)
     {
-      string val = firstCharacter.ToString() + ReadString(munericOrValueTerminators, false);
+      string val = firstCharacter.ToString() + ReadString(numericOrValueTerminators, false);
       decimal.Parse(val, NumberStyles.Number | NumberStyles.AllowExponent, cultureInfo);
       return val.Trim();
     }
 
     bool CheckNull(char firstCharacter)
     {
-      string val = firstCharacter.ToString() + ReadString(munericOrValueTerminators, false);
+      string val = firstCharacter.ToString() + ReadString(numericOrValueTerminators, false);
       if (val.ToString().ToLower().Trim() != "null")
       {
         throw new Exception("Wrong");
@@ -140,7 +140,7 @@ namespace Json
 
     string ReadBoolean(char firstCharacter)
     {
-      string val = firstCharacter.ToString() + ReadString(munericOrValueTerminators, false);
+      string val = firstCharacter.ToString() + ReadString(numericOrValueTerminators, false);
       bool.Parse(val);
       return val.Trim();
     }

@@ -19,7 +19,7 @@ namespace Json
 
         private Type ObjType;
 
-        static System.Reflection.MemberFilter cn = (candidate, part) => { return candidate.Name == part.ToString(); };
+        static System.Reflection.MemberFilter nameFilter = (candidate, part) => { return candidate.Name == part.ToString(); };
 
         public SerProperty(Type type, string memberXPath, string JsonName, bool skipNull, object defValue)
         {
@@ -74,7 +74,7 @@ namespace Json
             MemberInfo[] memberInfos = type.FindMembers(
                                                              MemberTypes.Field | MemberTypes.Property,
                                                              BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic,
-                                                             cn, 
+                                                             nameFilter, 
                                                              parts[0]
                                                              ); 
 
@@ -83,21 +83,21 @@ namespace Json
                 throw new Exception(ObjType.ToString() + ": Invalid XPath: " + propertyName + ". Type = " + type.ToString());
             }
 
-            MemberInfo memberInfo1 = memberInfos[0];
+            MemberInfo firstMember = memberInfos[0];
 
             if (parts.Length > 1)   //It's comlpex.
             {
-                object val = obj == null ? null : MGetValue(obj, memberInfo1);
-                TraverseXPath(MGetType(memberInfo1), parts[1], val, out memberInfo, out objValue, out parentValue);
+                object val = obj == null ? null : MGetValue(obj, firstMember);
+                TraverseXPath(MGetType(firstMember), parts[1], val, out memberInfo, out objValue, out parentValue);
             }
             else
             {
-                if (memberInfo1.Name == propertyName)
+                if (firstMember.Name == propertyName)
                 {
-                    memberInfo = memberInfo1;
+                    memberInfo = firstMember;
                     if (obj != null)
                     {
-                        objValue = MGetValue(obj, memberInfo1);
+                        objValue = MGetValue(obj, firstMember);
                     }
                     else
                     {
