@@ -64,14 +64,14 @@ public class LanternAnagram : MonoBehaviour
 					LACObj.MyAudio.volume = VolumeForMotifs;
 					LACObj.MyStartPos = obj.transform.position;
 					
-					var A = Instantiate(WordLength[i].Letter, transform.position, transform.rotation) as GameObject;
-					A.transform.parent = gameObject.transform;
+					var WrongLetter = Instantiate(WordLength[i].Letter, transform.position, transform.rotation) as GameObject;
+					WrongLetter.transform.parent = gameObject.transform;
 					
 					LACObj.FloatScale = WrongLetterScale;
-					LACObj.WrongLetterFloat = A.GetComponent<UILabel>();
+					LACObj.WrongLetterFloat = WrongLetter.GetComponent<UILabel>();
 					LACObj.WrongColor = LACObj.WrongLetterFloat.color;
 					LACObj.TheCamera = TheCamera.gameObject;
-					A.SetActive(false);
+					WrongLetter.SetActive(false);
 				}
 				
 				Array.Resize(ref LACObj.MyIndex, LACObj.MyIndex.Length + 1);
@@ -119,9 +119,9 @@ public class LanternAnagram : MonoBehaviour
 					{
 						if (!LAChild[i].Tapped)
 						{
-							Vector3 Dist = TheCamera.WorldToScreenPoint(LAChild[i].MyStartPos);
+							Vector3 FlameScreenPos = TheCamera.WorldToScreenPoint(LAChild[i].MyStartPos);
 
-							if (Vector2.Distance(Dist, TappedPoint) < TapRange(LAChild[i]))
+							if (Vector2.Distance(FlameScreenPos, TappedPoint) < TapRange(LAChild[i]))
 							{
 								CheckTappedObj(LAChild[i]);
 							}
@@ -136,9 +136,9 @@ public class LanternAnagram : MonoBehaviour
 			{
 				if (!LAChild[i].Tapped)
 				{
-					Vector2 Dist = TheCamera.WorldToScreenPoint(LAChild[i].MyStartPos);
+					Vector2 FlameScreenPos = TheCamera.WorldToScreenPoint(LAChild[i].MyStartPos);
 
-					if (Vector2.Distance(Dist, TappedPoint) < TapRange(LAChild[i]))
+					if (Vector2.Distance(FlameScreenPos, TappedPoint) < TapRange(LAChild[i]))
 					{
 						CheckTappedObj(LAChild[i]);
 					}
@@ -186,7 +186,7 @@ public class LanternAnagram : MonoBehaviour
 				}
 			}
 			
-			int FramesDone = 0;
+			int FlamesLooping = 0;
 			foreach(LanternAnagramChild obj in LAChild)
 			{
 				if(obj.Tapped)
@@ -209,10 +209,10 @@ public class LanternAnagram : MonoBehaviour
 					}
 				}
 				
-				if(obj.MyAnimation.clip == FlameLoopAnim){FramesDone += 1;}
+				if(obj.MyAnimation.clip == FlameLoopAnim){FlamesLooping += 1;}
 			}
 			
-			if(FramesDone >= LAChild.Length)
+			if(FlamesLooping >= LAChild.Length)
 			{
 				NextLetterToPress = 0;
 				NoneRight = true;
@@ -322,24 +322,18 @@ public class LanternAnagram : MonoBehaviour
 		}
 	}
 
-	private float TapRange(LanternAnagramChild Point)
+	private float TapRange(LanternAnagramChild Flame)
 	{
-		Point.MyBox.enabled = true;
+		Flame.MyBox.enabled = true;
 		
 		//Works out the distance the touch has to be away from the flame to be considered a tap
-		Vector2 MaxPos = TheCamera.WorldToScreenPoint(new Vector3(Point.MyBox.collider.bounds.max.x, Point.MyBox.collider.bounds.max.y, Point.gameObject.transform.position.z));
-		Vector2 MaxPos2 = TheCamera.WorldToScreenPoint(Point.MyStartPos);
-		float ReturnVal = Vector3.Distance(MaxPos2, MaxPos);
-
-		return ReturnVal;
+		Vector2 MaxEdgeScreenPos = TheCamera.WorldToScreenPoint(new Vector3(Flame.MyBox.collider.bounds.max.x, Flame.MyBox.collider.bounds.max.y, Flame.gameObject.transform.position.z));
+		Vector2 CenterScreenPos = TheCamera.WorldToScreenPoint(Flame.MyStartPos);
+		return Vector3.Distance(CenterScreenPos, MaxEdgeScreenPos);
 	}
 
 	private Vector3 TappedPos(Vector2 InputPos)
 	{
-		Vector2 TappedPoint = Vector2.zero;
-
-		TappedPoint = InputPos;
-
-		return TappedPoint;
+		return InputPos;
 	}
 }

@@ -70,9 +70,9 @@ public class LanternPuzzle : MonoBehaviour
 					{
 						if (IsOn[i])
 						{
-							Vector3 Dist = TheCamera.WorldToScreenPoint(Flames[i].transform.position);
+							Vector3 FlameScreenPos = TheCamera.WorldToScreenPoint(Flames[i].transform.position);
 
-							if (Vector2.Distance(Dist, TappedPoint) < TapRange(MyBox[i], Flames[i].transform.position))
+							if (Vector2.Distance(FlameScreenPos, TappedPoint) < TapRange(MyBox[i], Flames[i].transform.position))
 							{
 								IsOn[i] = false;
 								
@@ -97,9 +97,9 @@ public class LanternPuzzle : MonoBehaviour
 			{
 				if (IsOn[i])
 				{
-					Vector2 Dist = TheCamera.WorldToScreenPoint(Flames[i].transform.position);
+					Vector2 FlameScreenPos = TheCamera.WorldToScreenPoint(Flames[i].transform.position);
 
-					if (Vector2.Distance(Dist, TappedPoint) < TapRange(MyBox[i], Flames[i].transform.position))
+					if (Vector2.Distance(FlameScreenPos, TappedPoint) < TapRange(MyBox[i], Flames[i].transform.position))
 					{
 						IsOn[i] = false;
 						
@@ -156,25 +156,19 @@ public class LanternPuzzle : MonoBehaviour
 		}
 	}
 
-	private float TapRange(BoxCollider Point, Vector3 Pos)
+	private float TapRange(BoxCollider Box, Vector3 Pos)
 	{
-		Point.enabled = true;
+		Box.enabled = true;
 
 		//Works out the distance the touch has to be away from the flame to be considered a tap
-		Vector3 Max = new Vector3(Point.bounds.max.x, Point.bounds.max.y, Point.gameObject.transform.position.z);
-		Vector2 MaxPos = TheCamera.WorldToScreenPoint(Max);
-		Vector2 MaxPos2 = TheCamera.WorldToScreenPoint(Pos);
-		float ReturnVal = Vector3.Distance(MaxPos2, MaxPos);
-
-		return ReturnVal;
+		Vector3 Max = new Vector3(Box.bounds.max.x, Box.bounds.max.y, Box.gameObject.transform.position.z);
+		Vector2 MaxEdgeScreenPos = TheCamera.WorldToScreenPoint(Max);
+		Vector2 CenterScreenPos = TheCamera.WorldToScreenPoint(Pos);
+		return Vector3.Distance(CenterScreenPos, MaxEdgeScreenPos);
 	}
 
 	private Vector3 TappedPos(Vector2 InputPos)
 	{
-		Vector2 TappedPoint = Vector2.zero;
-
-		TappedPoint = InputPos;
-
-		return TappedPoint;
+		return InputPos;
 	}
 }

@@ -7,7 +7,7 @@ public class ClearWordJumble : MonoBehaviour {
 	public float ScaleSpeed = 1;
 	public float FloatSpeed = 1;
 	private float TapRange = 40;
-	private float TR;
+	private float TapRadius;
 	
 	private Transform[] Letters;
 	private LetterJumbleAlpha[] MyAlpha;
@@ -37,7 +37,7 @@ public class ClearWordJumble : MonoBehaviour {
 		MyAlpha = GetComponentsInChildren<LetterJumbleAlpha>();	
 		
 		Vector3 FirstLetterPos = new Vector3(Letters[0].position.x, Letters[0].position.y + TapRange, Letters[0].position.z); 
-		TR = Vector3.Distance(Letters[0].position, FirstLetterPos);
+		TapRadius = Vector3.Distance(Letters[0].position, FirstLetterPos);
 	}
 	
 	private void LateUpdate()
@@ -54,7 +54,7 @@ public class ClearWordJumble : MonoBehaviour {
 					{
 						Vector2 LetterPos = (Vector2)TheCamera.WorldToScreenPoint(MyAlpha[A].MyPos);
 			
-						if ( Vector2.Distance(LetterPos, TouchPos) < TR )
+						if ( Vector2.Distance(LetterPos, TouchPos) < TapRadius )
 						{	
 							MyAlpha[A].Tapped = true;
 							MusicControl.LetterSwiped();
@@ -81,7 +81,7 @@ public class ClearWordJumble : MonoBehaviour {
 							{
 								Vector3 LetterPos = TheCamera.WorldToScreenPoint(MyAlpha[A].MyPos);
 				
-								if ( Vector2.Distance(LetterPos, TouchPos) < TR )
+								if ( Vector2.Distance(LetterPos, TouchPos) < TapRadius )
 								{	
 									MyAlpha[A].Tapped = true;
 									MusicControl.LetterSwiped();
@@ -103,7 +103,7 @@ public class ClearWordJumble : MonoBehaviour {
 						{
 							Vector2 LetterPos = (Vector2)TheCamera.WorldToScreenPoint(MyAlpha[A].MyPos);
 				
-							if ( Vector2.Distance(LetterPos, TouchPos) < TR )
+							if ( Vector2.Distance(LetterPos, TouchPos) < TapRadius )
 							{	
 								MyAlpha[A].Tapped = true;
 								MusicControl.LetterSwiped();
@@ -130,19 +130,19 @@ public class ClearWordJumble : MonoBehaviour {
 		
 		}
 		
-		int I = 0;
+		int FadedCount = 0;
 		for ( int A = 0; A < MyAlpha.Length; A ++ )
 		{	
 			if ( MyAlpha[A].Tapped )
 			{
 				if ( MyAlpha[A].A <= 0 )
 				{
-					I ++;
+					FadedCount ++;
 				}
 			}
 		}
 		
-		if ( I == MyAlpha.Length )
+		if ( FadedCount == MyAlpha.Length )
 		{
 			gameObject.SetActive(false);
 		}
@@ -151,11 +151,7 @@ public class ClearWordJumble : MonoBehaviour {
 	
 	private Vector3 TappedPos(Vector2 InputPos)
 	{
-		Vector2 TouchPos = Vector2.zero;
-		
-		TouchPos = InputPos;
-		
-		return TouchPos;
+		return InputPos;
 	}
 
 }

@@ -8,7 +8,7 @@ public class TapScreenFeedback : MonoBehaviour {
 	GameObject[] FeedBacks;
 	TapScreenFeedbackChild[] ChildCode;	
 	
-	int FBN;
+	int NextFeedback;
 	bool CanSpawnFeedBack;
 	Vector2 InputPos;
 	
@@ -33,7 +33,7 @@ public class TapScreenFeedback : MonoBehaviour {
 	void Start (){ 
 		FeedBacks = null;
 		ChildCode = null;
-		FBN=0;
+		NextFeedback=0;
 
 		MyCamera = GetComponent<Camera> ();
 
@@ -155,14 +155,14 @@ public class TapScreenFeedback : MonoBehaviour {
 
 
 	void SpawnFeedBack(Vector2 ScreenPos) {
-		FeedBacks [FBN].transform.position = MyCamera.ScreenToWorldPoint (new Vector3(ScreenPos.x, ScreenPos.y, ZDepth));
-		FeedBacks [FBN].transform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(0, 360));
-		ChildCode[FBN].SpinSpeed = ChildCode[FBN].SpinSpeed * Mathf.Sign(UnityEngine.Random.Range(-10, 10));
+		FeedBacks [NextFeedback].transform.position = MyCamera.ScreenToWorldPoint (new Vector3(ScreenPos.x, ScreenPos.y, ZDepth));
+		FeedBacks [NextFeedback].transform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(0, 360));
+		ChildCode[NextFeedback].SpinSpeed = ChildCode[NextFeedback].SpinSpeed * Mathf.Sign(UnityEngine.Random.Range(-10, 10));
 
-		ChildCode [FBN].BeenTapped ();
-		FBN += 1;
-		if (FBN >= FeedBacks.Length) {
-			FBN=0;
+		ChildCode [NextFeedback].BeenTapped ();
+		NextFeedback += 1;
+		if (NextFeedback >= FeedBacks.Length) {
+			NextFeedback=0;
 		}
 	}
 	
@@ -173,23 +173,18 @@ public class TapScreenFeedback : MonoBehaviour {
 	
 	
 	
-	float TapRange(BoxCollider Point, Vector3 Pos){
-		Vector3 ColliderBnds = new Vector3(Point.bounds.max.x, Point.bounds.max.y, Pos.z);
-		Vector2 ColliderSize = MyCamera.WorldToScreenPoint (ColliderBnds);
-		Vector2 ColliderStart = MyCamera.WorldToScreenPoint (Pos);
+	float TapRange(BoxCollider Box, Vector3 Pos){
+		Vector3 ColliderBnds = new Vector3(Box.bounds.max.x, Box.bounds.max.y, Pos.z);
+		Vector2 MaxEdgeScreenPos = MyCamera.WorldToScreenPoint (ColliderBnds);
+		Vector2 CenterScreenPos = MyCamera.WorldToScreenPoint (Pos);
 		
-		float Distance = Vector3.Distance (ColliderStart, ColliderSize);
-		
-		return Distance;
+		return Vector3.Distance (CenterScreenPos, MaxEdgeScreenPos);
 	}
 	
 	
 	
 	
 	Vector3 TappedPos(Vector2 InputPos) {
-		Vector2 MyPos=Vector2.zero;
-		MyPos = InputPos;
-		
-		return MyPos;
+		return InputPos;
 	}
 }

@@ -35,7 +35,6 @@ public class RingsRotateTo : MonoBehaviour {
 	{
 		 
 		Timer = 1.0f;
-		AngleOld = 400.0f;
 		Finished = false;
 		RotateFrom = transform.localEulerAngles.z;
 		
@@ -55,8 +54,6 @@ public class RingsRotateTo : MonoBehaviour {
 	}
 	
 	float RotateSpeed;
-	
-	float AngleOld;
 	
 	GameObject[] AllRings;
 	
@@ -80,8 +77,6 @@ public class RingsRotateTo : MonoBehaviour {
 				{
 					Finished = true;
 				}
-				
-				AngleOld = ZAngle;
 			}
 	
 			if(!GrindNoise.StartPPlay)
@@ -100,17 +95,17 @@ public class RingsRotateTo : MonoBehaviour {
 			
 			if(gameObject.name != "Ring00")
 			{
-				int j = 1;
+				int finishedCount = 1;
 				
 				for(int i = 0; i < AllRings.Length; i++)
 				{
 					if(AllRings[i].GetComponent<RingsRotateTo>().Finished)
 					{
-						j++;
+						finishedCount++;
 						
 					}
 					
-					if(j == AllRings.Length)
+					if(finishedCount == AllRings.Length)
 					{
 						for(int k = 0; k < AllRings.Length; k++)
 						{

@@ -119,9 +119,9 @@ public class TapToPeer : MonoBehaviour
 			{
 				if(Tap.phase == TouchPhase.Began)
 				{
-					var Touchscreen = TheCamera.WorldToScreenPoint(transform.position);
+					var ScreenPos = TheCamera.WorldToScreenPoint(transform.position);
 					
-					if(Vector2.Distance(Touchscreen, Tap.position) < TapRange() && !IsComplete && !IsWorking)
+					if(Vector2.Distance(ScreenPos, Tap.position) < TapRange() && !IsComplete && !IsWorking)
 					{
 						// Has been tapped!
 						BeenTapped();
@@ -132,9 +132,9 @@ public class TapToPeer : MonoBehaviour
 		// If player uses mouse inside editor
 		else if(Input.GetMouseButtonDown(0) && !IsComplete)
 		{
-			var Mousescreen = TheCamera.WorldToScreenPoint(transform.position);
+			var ScreenPos = TheCamera.WorldToScreenPoint(transform.position);
 
-			if(Vector2.Distance(Mousescreen, Input.mousePosition) < TapRange() && !IsComplete && !IsWorking)
+			if(Vector2.Distance(ScreenPos, Input.mousePosition) < TapRange() && !IsComplete && !IsWorking)
 			{
 				// Has been tapped!
 				BeenTapped();
@@ -354,8 +354,6 @@ public class TapToPeer : MonoBehaviour
 
 		Vector2 CenterScreenPos = TheCamera.WorldToScreenPoint(transform.position);
 
-		float Range = Vector3.Distance(CenterScreenPos, MaxEdgeScreenPos);
-
-		return Range;
+		return Vector3.Distance(CenterScreenPos, MaxEdgeScreenPos);
 	}
 }

@@ -97,8 +97,6 @@ public class PuzzleRotatingRings : MonoBehaviour
       textures.Add(uitext);
 
       item.transform.localRotation = Quaternion.Euler(0, 0, Random.Range(0, 360));
-      
-      i++;
     });
 
     // Check action.
@@ -115,17 +113,17 @@ public class PuzzleRotatingRings : MonoBehaviour
   {
     if(textures.Count == 0) return;
     
-    var a = true;
+    var aligned = true;
     var prevRot = textures[0].transform.localRotation.eulerAngles.z;
     foreach (var item in textures) 
     {
       var currRot = item.transform.localRotation.eulerAngles.z;
-      a &= Mathf.Abs(Mathf.DeltaAngle(prevRot, currRot)) <= AccuracyInDegrees;
-      if(!a) break;
+      aligned &= Mathf.Abs(Mathf.DeltaAngle(prevRot, currRot)) <= AccuracyInDegrees;
+      if(!aligned) break;
       prevRot = currRot;
     }
     
-    if (a && !DeBug && !Input.GetMouseButton(0)) 
+    if (aligned && !DeBug && !Input.GetMouseButton(0)) 
     {
       // Success action. 
       Layer.Actions.ForEach(action =>
