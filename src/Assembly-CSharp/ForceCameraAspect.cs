@@ -17,7 +17,7 @@ public class ForceCameraAspect : MonoBehaviour {
 			return;
 		}
 		
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		BlackBoarder = this;
 		DontDestroyOnLoad(gameObject);

@@ -90,16 +90,16 @@ public class FindLetterJumbleChild : MonoBehaviour
 	}
 	public void Completed()
 	{
-		TweenAlpha Alpha = (TweenAlpha) gameObject.AddComponent <TweenAlpha>();
+		TweenAlpha Alpha = gameObject.AddComponent <TweenAlpha>();
 		Alpha.duration = 1.0f;
 		Alpha.delay = 0.5f;
 		Alpha.from = 1.0f;
 		Alpha.to = 0.0f;
-		TweenRotation Rotate = (TweenRotation) gameObject.AddComponent <TweenRotation>();
+		TweenRotation Rotate = gameObject.AddComponent <TweenRotation>();
 		Rotate.duration = 1.5f;
 		Rotate.from = new Vector3(0,0,0);
 		Rotate.to = new Vector3(0,0,Random.Range(-50,50));
-		TweenPosition Pos = (TweenPosition) gameObject.AddComponent <TweenPosition>();
+		TweenPosition Pos = gameObject.AddComponent <TweenPosition>();
 		Pos.duration = 1.5f;
 		Pos.from = this.transform.localPosition;
 		if(EndFloatUp)

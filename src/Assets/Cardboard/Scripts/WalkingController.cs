@@ -57,7 +57,7 @@ public class WalkingController : MonoBehaviour
 			TotalSpeed = MovingSpeed * SpeedPower;
 
 			// Removes stuttering/ glitches and makes movement more smoother
-			TotalSpeed = (int)Mathf.RoundToInt(Mathf.Floor(TotalSpeed * 3f)/3f);
+			TotalSpeed = Mathf.RoundToInt(Mathf.Floor(TotalSpeed * 3f)/3f);
 
 			// Walking timers
 			WalkingTimer += Time.deltaTime * TotalSpeed; // if Time stopped, the effect would stop

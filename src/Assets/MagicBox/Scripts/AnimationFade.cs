@@ -43,11 +43,8 @@ public class AnimationFade: MonoBehaviour
 
 	IEnumerator StartFade ()
 	{
-		// Finds clip name
-		string TempSec = ClipSections[AniNo].AnimationClips[CurrentClip].name.ToString();
-
 		// Sets animation playing
-		animation.CrossFade(TempSec);
+		animation.CrossFade(ClipSections[AniNo].AnimationClips[CurrentClip].name);
 
 		// Waits the length of the clip
 		yield return new WaitForSeconds(ClipSections[AniNo].AnimationClips[CurrentClip].length);

@@ -131,7 +131,7 @@ namespace Json
     bool CheckNull(char firstCharacter)
     {
       string val = firstCharacter.ToString() + ReadString(numericOrValueTerminators, false);
-      if (val.ToString().ToLower().Trim() != "null")
+      if (val.ToLower().Trim() != "null")
       {
         throw new Exception("Wrong");
       }
