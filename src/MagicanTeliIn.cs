@@ -68,7 +68,7 @@ public class MagicanTeliIn : MonoBehaviour
 		var xChange = 0f;
 		var yChange = 0f;
 		var angleRadians = 0f;
-		angleRadians = angleDegrees * Mathf.PI / 180f;
+		angleRadians = angleDegrees * Mathf.Deg2Rad;
 		
 		xChange = radius * Mathf.Cos(angleRadians);
 		yChange = radius * Mathf.Sin(angleRadians);

@@ -67,7 +67,7 @@ public class MagicanTeliOut : MonoBehaviour
 		var xChange = 0f;
 		var yChange = 0f;
 		var angleRadians = 0f;
-		angleRadians = angleDegrees * Mathf.PI / 180f;
+		angleRadians = angleDegrees * Mathf.Deg2Rad;
 		
 		xChange = radius * Mathf.Cos(angleRadians);
 		yChange = radius * Mathf.Sin(angleRadians);
