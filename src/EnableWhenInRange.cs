@@ -11,7 +11,7 @@ public class EnableWhenInRange : MonoBehaviour {
 			TargetRange = new GameObject("TargetRange").transform;
 			TargetRange.position = new Vector3(transform.position.x, transform.position.y - 5, transform.position.z - 20);
 			TargetRange.parent = transform;
-			TargetRange.gameObject.AddComponent<DrawGizmoBall>();;
+			TargetRange.gameObject.AddComponent<DrawGizmoBall>();
 		}else{
 			TargetRange = child.gameObject.transform;
 		}

@@ -30,7 +30,7 @@ public class MagicanTeliOut : MonoBehaviour
 			float angleDegrees = Random.Range(0f,360f);
 			EdgePositions[i] = OnCircleEdge(angleDegrees,RootD + Random.Range(0,ParticleJudder));
 			InnerPositions[i] = (Random.insideUnitCircle * RootD) / 2;
-			FullScales[i] = Random.Range(ScaleRange.x * 1,ScaleRange.y * 1);
+			FullScales[i] = Random.Range(ScaleRange.x,ScaleRange.y);
 			SpinSpeeds[i] = Random.Range(-7f,7f);
 			GameObject G  = Instantiate(ParticlePrefab,transform.position,transform.rotation) as GameObject;
 			Particles[i] = G.GetComponent<UITexture>();

@@ -43,7 +43,7 @@ public class FindLetterJumbleChild : MonoBehaviour
 		if(ScaleDown)
 		{
 			this.transform.localScale = Vector3.Lerp(StartScale * 1.3f,StartScale,Mathf.SmoothStep(0, 1, (Time.time - ScaleTimer)/ 0.5f));
-			if((Time.time - ScaleTimer)/1f >= 0.5f)
+			if(Time.time - ScaleTimer >= 0.5f)
 			{
 				this.transform.localScale = StartScale;
 				ScaleDown = false;

@@ -29,7 +29,7 @@ public class SavingScenes : MonoBehaviour {
 			//FontSize
 			GUIStyle GuiStyle = GUI.skin.GetStyle("Label");//Set Font Size
 			GuiStyle.alignment = TextAnchor.UpperLeft;
-			GuiStyle.fontSize = Mathf.RoundToInt((Vector2.Distance(new Vector2(0, 0), new Vector2(Screen.width, Screen.height)) / 1));
+			GuiStyle.fontSize = Mathf.RoundToInt(Vector2.Distance(new Vector2(0, 0), new Vector2(Screen.width, Screen.height)));
 
 			//Clear Save
 			if (GUI.Button (new Rect(Screen.width / 2.5f, Screen.height-Screen.height / 15-5, Screen.width / 5, Screen.height / 15),"LastLevel "+LastLevel)) {

@@ -20,7 +20,6 @@ public class OpenRecapScreen : MonoBehaviour {
 		if(SavingScenes.Saver.LevelsCompleted != null) {
 			if(SavingScenes.Saver.LevelsCompleted[LevelNumber]) {
 				SceneLoader.LoadLevel(RecapSceneName, null, -1);
-				enabled = false;
 			}
 		}
 		enabled = false;

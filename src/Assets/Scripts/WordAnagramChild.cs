@@ -53,7 +53,7 @@ public class WordAnagramChild : MonoBehaviour {
 		if(ScaleDown) {
 			transform.localScale = Vector3.Lerp(StartScale*1.3f, StartScale, Mathf.SmoothStep(0, 1, (Time.time - ScaleTimer) / 0.5f));
 			
-			if(((Time.time - ScaleTimer)/1) >= 0.5f) {
+			if(Time.time - ScaleTimer >= 0.5f) {
 				transform.localScale = StartScale;
 				ScaleDown = false;
 			}

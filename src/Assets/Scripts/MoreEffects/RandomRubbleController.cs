@@ -71,12 +71,12 @@ public class RandomRubbleController : MonoBehaviour
 			}
 			
 			
-			float randomX = Random.Range(RandomStartPos.x * -1, RandomStartPos.x * 1);
-			float randomY = Random.Range(RandomStartPos.y * -1, RandomStartPos.y * 1);
+			float randomX = Random.Range(RandomStartPos.x * -1, RandomStartPos.x);
+			float randomY = Random.Range(RandomStartPos.y * -1, RandomStartPos.y);
 			RubbleChildren[i].transform.localPosition = new Vector3(randomX, randomY, RubbleChildren[i].transform.localPosition.z);
 			
-			RRC[i].XSpeed = Random.Range(XSpeedRange.x * 1, XSpeedRange.y * 1) * 100;
-			RRC[i].YSpeed = Random.Range(YSpeedRange.x * 1, YSpeedRange.y * 1) * 100;
+			RRC[i].XSpeed = Random.Range(XSpeedRange.x, XSpeedRange.y) * 100;
+			RRC[i].YSpeed = Random.Range(YSpeedRange.x, YSpeedRange.y) * 100;
 			RRC[i].Gravity = Gravity * 100;
 			RRC[i].WindResist = WindResist * 100;
 			

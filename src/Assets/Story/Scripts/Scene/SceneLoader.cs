@@ -92,7 +92,7 @@ public class SceneLoader : Singleton<SceneLoader>
     var maxWait = 10;
     while(async.progress < 0.9f && maxWait > 0)
 	{
-      Debug.Log("Loading " + Mathf.Lerp(0f, 100f, async.progress / 1) + "%");
+      Debug.Log("Loading " + Mathf.Lerp(0f, 100f, async.progress) + "%");
       
       yield return new WaitForSeconds(1f);
       
