@@ -79,16 +79,6 @@ public class TapScreenFeedback : MonoBehaviour {
 									CanSpawnFeedBack=false;
 									break;
 								}
-								//If it's not, set the values to spawn the feedback
-								else {
-									CanSpawnFeedBack=true;
-									InputPos = touch.position;
-								}
-							}
-							//If the checked collider is inactive or behind the camera and is the last one to be checked - spawn the feedback
-							else if(i == BoxColliders.Length-1) {
-								CanSpawnFeedBack=true;
-								InputPos = touch.position;
 							}
 						}
 					}
@@ -120,16 +110,6 @@ public class TapScreenFeedback : MonoBehaviour {
 							CanSpawnFeedBack=false;
 							break;
 						}
-						//If it's not, set the values to spawn the feedback
-						else {
-							CanSpawnFeedBack=true;
-							InputPos = Input.mousePosition;
-						}
-					}
-					//If the checked collider is inactive or behind the camera and is the last one to be checked - spawn the feedback
-					else if(i== BoxColliders.Length-1) {
-						CanSpawnFeedBack=true;
-						InputPos = Input.mousePosition;
 					}
 				}
 			}
